@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using ASAM.XIL.Implementation.XILSupportLibrary.Framework.Variables.MetaData;
+using ASAM.XIL.Implementation.XILSupportLibrary.Framework.Variables.Quantities.ComplexQuantityData;
+using ASAM.XIL.Interfaces.Framework.Variables;
+using ASAM.XIL.Interfaces.Framework.Variables.MetaData;
+using ASAM.XIL.Interfaces.Framework.Variables.Quantities;
+using ASAM.XIL.Interfaces.Framework.Variables.Quantities.ComplexQuantityData;
+using ASAM.XIL.Interfaces.Framework.Variables.Units;
+
+namespace ASAM.XIL.Implementation.VeriStand.Framework.Variables
+{
+    /// <summary>
+    /// Integer variable that carries a signal curve and a unit; direct reads and writes are
+    /// rejected.
+    /// </summary>
+    internal class ELNELIOIntVariable : ELNELIOScalarVariable, IIntVariable
+    {
+        private IntMetaData frameworkMetaData;
+
+        public ELNELIOIntVariable(string abstractIdentifier)
+            : this(abstractIdentifier, string.Empty, null)
+        {
+        }
+
+        public ELNELIOIntVariable(string abstractIdentifier, string portInstanceName)
+            : this(abstractIdentifier, portInstanceName, null)
+        {
+        }
+
+        /// <summary>
+        /// A null unit is stored as is; SetUnit can assign it later.
+        /// </summary>
+        public ELNELIOIntVariable(string abstractIdentifier, string portInstanceName, IUnit unit)
+            : base(abstractIdentifier, portInstanceName)
+        {
+            // The signal starts with empty lists so ClearSignal and callers can append without
+            // null checks.
+            this.Signal = new FloatIntCurveData
+            {
+                FcnValues = new List<IIntQuantity>(),
+                XValues = new List<IFloatQuantity>()
+            };
+            // Marked neither readable nor writeable, matching Read and Write throwing below.
+            IntMetaData intMetaData = new IntMetaData();
+            intMetaData.IsReadable = false;
+            intMetaData.IsWriteable = false;
+            intMetaData.Unit = unit;
+            this.frameworkMetaData = intMetaData;
+        }
+
+        public IIntMetaData FrameworkMetaData
+        {
+            get { return this.frameworkMetaData; }
+        }
+
+        /// <summary>
+        /// Clears the lists in place rather than replacing them; the cast relies on Signal being
+        /// the integer curve set in the constructor.
+        /// </summary>
+        public override void ClearSignal()
+        {
+            if (this.Signal == null)
+                return;
+            if (((IFloatIntCurveData)this.Signal).FcnValues != null)
+                ((IFloatIntCurveData)this.Signal).FcnValues.Clear();
+            if (((IFloatIntCurveData)this.Signal).XValues != null)
+                ((IFloatIntCurveData)this.Signal).XValues.Clear();
+        }
+
+        /// <summary>
+        /// This method throws an exception if the method is called on a wrong side of the interface
+        /// </summary>
+        public IIntQuantity Read()
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Replaces the unit on the existing metadata object, so references already handed out by
+        /// FrameworkMetaData see the change.
+        /// </summary>
+        public void SetUnit(IUnit unit)
+        {
+            this.frameworkMetaData.Unit = unit;
+        }
+
+        /// <summary>
+        /// This method throws an exception if the method is called on a wrong side of the interface
+        /// </summary>
+        public void Write(IIntQuantity value)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

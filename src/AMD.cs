@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Xml;
 using System.Xml.Serialization;
+using NationalInstruments.VeriStand.ASAM.XIL.Implementation.Framework;
 
 [GeneratedCode("xsd", "4.6.1055.0")]
 [DebuggerStepThrough()]

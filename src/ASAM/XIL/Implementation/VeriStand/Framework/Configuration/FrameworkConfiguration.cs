@@ -170,4 +170,266 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration {
             }
         }
     }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true, Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public partial class FrameworkConfigurationMappingFile : global::ASAM.XIL.Interfaces.Framework.Configuration.IMappingFileInfo {
+        
+        private string nameField;
+        
+        private string valueField;
+        
+        /// <remarks/>
+        [XmlAttributeAttribute()]
+        public string Name {
+            get {
+                return this.nameField;
+            }
+            set {
+                this.nameField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [XmlTextAttribute()]
+        public string Value {
+            get {
+                return this.valueField;
+            }
+            set {
+                this.valueField = value;
+            }
+        }
+        
+        /// <summary>The mapping file path, as written in the configuration.</summary>
+        [XmlIgnoreAttribute()]
+        public string Path {
+            get {
+                return this.Value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public partial class MAPortDefinitionType : PortDefinitionType {
+        
+        private MAPortStateType targetStateField;
+        
+        /// <remarks/>
+        public MAPortStateType TargetState {
+            get {
+                return this.targetStateField;
+            }
+            set {
+                this.targetStateField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public enum MAPortStateType {
+        
+        /// <remarks/>
+        eSIMULATION_RUNNING,
+        
+        /// <remarks/>
+        eSIMULATION_STOPPED,
+        
+        /// <remarks/>
+        eDISCONNECTED,
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public partial class ECUMPortDefinitionType : PortDefinitionType {
+        
+        private ECUMPortStateType targetStateField;
+        
+        /// <remarks/>
+        public ECUMPortStateType TargetState {
+            get {
+                return this.targetStateField;
+            }
+            set {
+                this.targetStateField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public enum ECUMPortStateType {
+        
+        /// <remarks/>
+        eMEASUREMENT_RUNNING,
+        
+        /// <remarks/>
+        eMEASUREMENT_STOPPED,
+        
+        /// <remarks/>
+        eDISCONNECTED,
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public partial class ECUCPortDefinitionType : PortDefinitionType {
+        
+        private ECUCPortStateType targetStateField;
+        
+        /// <remarks/>
+        public ECUCPortStateType TargetState {
+            get {
+                return this.targetStateField;
+            }
+            set {
+                this.targetStateField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public enum ECUCPortStateType {
+        
+        /// <remarks/>
+        eONLINE,
+        
+        /// <remarks/>
+        eOFFLINE,
+        
+        /// <remarks/>
+        eDISCONNECTED,
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public partial class DiagPortDefinitionType : PortDefinitionType {
+        
+        private DiagPortStateType targetStateField;
+        
+        /// <remarks/>
+        public DiagPortStateType TargetState {
+            get {
+                return this.targetStateField;
+            }
+            set {
+                this.targetStateField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public enum DiagPortStateType {
+        
+        /// <remarks/>
+        eCONNECTED,
+        
+        /// <remarks/>
+        eDISCONNECTED,
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public partial class EESPortDefinitionType : PortDefinitionType {
+        
+        private EESPortStateType targetStateField;
+        
+        /// <remarks/>
+        public EESPortStateType TargetState {
+            get {
+                return this.targetStateField;
+            }
+            set {
+                this.targetStateField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public enum EESPortStateType {
+        
+        /// <remarks/>
+        eCONNECTED,
+        
+        /// <remarks/>
+        eDOWNLOADED,
+        
+        /// <remarks/>
+        eACTIVATED,
+        
+        /// <remarks/>
+        eDISCONNECTED,
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public partial class NetworkPortDefinitionType : PortDefinitionType {
+        
+        private NetworkPortStateType targetStateField;
+        
+        /// <remarks/>
+        public NetworkPortStateType TargetState {
+            get {
+                return this.targetStateField;
+            }
+            set {
+                this.targetStateField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [XmlTypeAttribute(Namespace="http://www.asam.net/XIL/FrameworkConfiguration/2.0")]
+    public enum NetworkPortStateType {
+        
+        /// <remarks/>
+        eRUNNING,
+        
+        /// <remarks/>
+        eSTOPPED,
+    }
 }

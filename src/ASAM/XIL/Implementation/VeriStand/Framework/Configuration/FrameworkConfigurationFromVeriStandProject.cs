@@ -499,9 +499,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         {
             // For example, 1x1 is a scalar, 1xN or Nx1 is a vector, and 3x4 is a matrix.
             // GetFrameworkVariableType must classify shapes the same way.
-            if (channel.RowDim == 1 && channel.ColDim == 1) return TestbenchValueType.eSCALAR;
-            if (channel.RowDim == 1 || channel.ColDim == 1) return TestbenchValueType.eVECTOR;
-            return TestbenchValueType.eMATRIX;
+            if (channel.RowDim == 1 && channel.ColDim == 1) return TestbenchValueType.Float64Type;
+            if (channel.RowDim == 1 || channel.ColDim == 1) return TestbenchValueType.Float64VectorType;
+            return TestbenchValueType.Float64MatrixType;
         }
 
         /// <summary>
@@ -554,9 +554,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         {
             // This must stay in step with GetTesbenchValueType so that the framework and testbench
             // types of a mapped pair match.
-            if (channel.RowDim == 1 && channel.ColDim == 1) return FrameworkVarType.eSCALAR;
-            if (channel.RowDim == 1 || channel.ColDim == 1) return FrameworkVarType.eVECTOR;
-            return FrameworkVarType.eMATRIX;
+            if (channel.RowDim == 1 && channel.ColDim == 1) return FrameworkVarType.fLOAT64;
+            if (channel.RowDim == 1 || channel.ColDim == 1) return FrameworkVarType.fLOAT64VECTOR;
+            return FrameworkVarType.fLOAT64MATRIX;
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using ASAM.XIL.Implementation.XILSupportLibrary;
+using MappingObjectProvider = ASAM.XIL.Implementation.XILSupportLibrary.MappingObjectProvider;
 using ASAM.XIL.Interfaces.Framework.Error;
 using ASAM.XIL.Interfaces.Framework.Measuring;
 using ASAM.XIL.Interfaces.Framework.Variables;

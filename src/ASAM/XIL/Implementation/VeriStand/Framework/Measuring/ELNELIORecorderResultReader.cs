@@ -8,21 +8,19 @@ using System.Xml.Serialization;
 using ASAM.XIL.Implementation.VeriStand.Framework.Error;
 using ASAM.XIL.Implementation.VeriStand.Framework.Variables;
 using ASAM.XIL.Implementation.XILSupportLibrary;
+using MappingObjectProvider = ASAM.XIL.Implementation.XILSupportLibrary.MappingObjectProvider;
 using ASAM.XIL.Implementation.XILSupportLibrary.Framework.Variables.Quantities;
 using ASAM.XIL.Implementation.XILSupportLibrary.Framework.Variables.Units;
 using ASAM.XIL.Implementation.XILSupportLibrary.FullMappingAccess;
 using ASAM.XIL.Implementation.VeriStand.Framework.Properties;
 using ASAM.XIL.Interfaces.Framework.Common.DocumentHandling;
-using ASAM.XIL.Interfaces.Framework.Common.Files;
 using ASAM.XIL.Interfaces.Framework.Measuring;
-using ASAM.XIL.Interfaces.Framework.Variables.Abstract;
-using ASAM.XIL.Interfaces.Framework.Variables.MappingAccess;
 using ASAM.XIL.Interfaces.Framework.Variables.Quantities;
-using ASAM.XIL.Interfaces.Framework.Variables.Services;
 using ASAM.XIL.Interfaces.Framework.Variables.Units;
 using NationalInstruments.CBSCommon.UsiDotNetApi;
 using NI.USI;
 using NationalInstruments.VeriStand;
+using NationalInstruments.VeriStand.ASAM.XIL.Implementation.Framework;
 
 namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 {
@@ -63,10 +61,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
             get => _fileType;
             set
             {
-                if (!string.Equals(value, Constants.FileFormatMdf4, StringComparison.InvariantCultureIgnoreCase))
+                if (!string.Equals(value, MeasuringCommon.Mdf4FileType, StringComparison.InvariantCultureIgnoreCase))
                 {
                     throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(
-                        string.Format(Properties.Resources.UnsupportedType, Constants.FileFormatMdf4));
+                        string.Format(Properties.Resources.UnsupportedType, MeasuringCommon.Mdf4FileType));
                 }
 
                 _fileType = value.ToUpper();
@@ -86,7 +84,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
                     FileName, ASAM.XIL.Implementation.VeriStand.Framework.Properties.Resources.FileDoesNotExist);
             }
 
-            if (!_fileType.Equals(Constants.FileFormatMdf4))
+            if (!_fileType.Equals(MeasuringCommon.Mdf4FileType))
             {
                 throw AsamExceptionFactory.CreateError(ASAM.XIL.Interfaces.Framework.Error.FrameworkErrorCodes.ModelLoadingFailed,
                     _fileType, ASAM.XIL.Implementation.VeriStand.Framework.Properties.Resources.UnsupportedFileFormat);

@@ -1,7 +1,6 @@
 using System;
 using ASAM.XIL.Implementation.VeriStand.Framework.Error;
 using ASAM.XIL.Implementation.VeriStand.Framework.Properties;
-using ASAM.XIL.Implementation.VeriStand.Framework.Utilities;
 using ASAM.XIL.Interfaces.Framework.Configuration;
 using ASAM.XIL.Interfaces.Testbench;
 using ASAM.XIL.Interfaces.Testbench.Common.ValueContainer;

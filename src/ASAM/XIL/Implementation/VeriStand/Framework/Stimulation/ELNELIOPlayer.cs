@@ -27,7 +27,6 @@ using ASAM.XIL.Interfaces.Testbench.NetworkPort;
 using ASAM.XIL.Interfaces.Testbench.Common.Error;
 using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
 using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator.Enum;
-using ASAM.XIL.Interfaces.Testbench.Common.Script;
 using ASAM.XIL.Implementation.Testbench.Common.Error;
 
 namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation

@@ -5,7 +5,6 @@ using System.Linq;
 using ASAM.XIL.Implementation.VeriStand.Framework.Error;
 using ASAM.XIL.Implementation.VeriStand.Framework.Properties;
 using ASAM.XIL.Interfaces.Framework;
-using ASAM.XIL.Interfaces.Framework.Common.Enum;
 using ASAM.XIL.Interfaces.Framework.Stimulation;
 using ASAM.XIL.Interfaces.Framework.Stimulation.Enum;
 

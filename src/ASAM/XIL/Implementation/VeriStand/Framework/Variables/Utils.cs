@@ -14,12 +14,12 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Variables
         /// <summary>
         /// Uses the variable's AbstractIdentifier as the framework label.
         /// </summary>
-        public static string GetTestbenchLabel(IFrameworkVariable variable, IFramework framework)
+        public static string GetTestbenchLabel(this IFrameworkVariable variable, IFramework framework)
         {
             return framework.Mapping.GetFrameworkMappingInfoByLabelName(variable.AbstractIdentifier).TestbenchMappingInfo.LabelName;
         }
 
-        public static string GetTestbenchLabel(string frameworkLabel, IFramework framework)
+        public static string GetTestbenchLabel(this string frameworkLabel, IFramework framework)
         {
             return framework.Mapping.GetFrameworkMappingInfoByLabelName(frameworkLabel).TestbenchMappingInfo.LabelName;
         }

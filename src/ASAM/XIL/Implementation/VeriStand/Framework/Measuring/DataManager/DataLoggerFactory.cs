@@ -33,12 +33,12 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
 
             // Type values are matched exactly with ==, so only the exact constant spellings are
             // recognized.
-            if (recorderResultWriter.Type == Constants.FileFormatMemory)
+            if (recorderResultWriter.Type == MeasuringCommon.MemoryStorage)
             {
                 return new MemoryDataLogger(recorderResult);
             }
 
-            if (recorderResultWriter.Type == Constants.FileFormatMdf4)
+            if (recorderResultWriter.Type == MeasuringCommon.Mdf4FileType)
             {
                 // The existence check uses the full path so relative names are resolved against
                 // the current directory.
@@ -55,7 +55,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
 
             throw new VeriStandException(ErrorCode.UnableToSaveToModelFile,
                 string.Format(Properties.Resources.UnsupportedType,
-                    $"{Constants.FileFormatMemory}, {Constants.FileFormatMdf4}"));
+                    $"{MeasuringCommon.MemoryStorage}, {MeasuringCommon.Mdf4FileType}"));
         }
     }
 }

@@ -4,6 +4,7 @@ using ASAM.XIL.Interfaces.Framework.Variables.Quantities.ComplexQuantityData;
 using ASAM.XIL.Interfaces.Framework.Variables.Units;
 using NationalInstruments.CBSCommon.UsiDotNetApi;
 using NationalInstruments.VeriStand;
+using NationalInstruments.VeriStand.ASAM.XIL.Implementation.Framework;
 using NI.USI;
 using System;
 using System.Collections.Generic;

@@ -64,7 +64,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
         public IFWSignalSegment GetByIndex(ulong index)
         {
             // false means index must be below Count; for example, Count 3 allows indexes 0 to 2.
-            Framework.Utils.CheckIndex(index, false, items.Count);
+            global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.CheckIndex(index, false, items.Count);
             return items[(int)index];
         }
 
@@ -77,7 +77,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
             }
             // true also allows index == Count, which inserts at the end; for example, Count 3
             // allows indexes 0 to 3.
-            Framework.Utils.CheckIndex(index, true, items.Count);
+            global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.CheckIndex(index, true, items.Count);
             // The cast to int is safe because CheckIndex has already bounded the index by Count.
             items.Insert((int)index, item);
         }
@@ -91,7 +91,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
         /// <inheritdoc cref="IFWLoopSegment.RemoveByIndex(ulong)" />
         public IFWSignalSegment RemoveByIndex(ulong index)
         {
-            Framework.Utils.CheckIndex(index, false, items.Count);
+            global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.CheckIndex(index, false, items.Count);
             IFWSignalSegment segment = items[(int)index];
             items.RemoveAt((int)index);
             return segment;

@@ -74,7 +74,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
         public IFWSignalSegment GetByIndex(ulong index)
         {
             // Insert passes true instead, which allows index == Count to append at the end.
-            Framework.Utils.CheckIndex(index, false, items.Count);
+            global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.CheckIndex(index, false, items.Count);
             // The cast to int is only reached after CheckIndex has bounded index by items.Count.
             return items[(int)index];
         }
@@ -85,7 +85,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
             {
                 throw AsamExceptionFactory.CreateError(Interfaces.Framework.Error.FrameworkErrorCodes.NULL_POINTER, "item");
             }
-            Framework.Utils.CheckIndex(index, true, items.Count);
+            global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.CheckIndex(index, true, items.Count);
             items.Insert((int)index, item);
         }
 
@@ -96,7 +96,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
         public IFWSignalSegment RemoveByIndex(ulong index)
         {
-            Framework.Utils.CheckIndex(index, false, items.Count);
+            global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.CheckIndex(index, false, items.Count);
             var foundItem = items[(int)index];
             // The element is read before removal so it can be returned to the caller.
             items.RemoveAt((int)index);

@@ -80,7 +80,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
             {
                 // The save-to-file transformation is used because the result is meant for storing,
                 // not for running on the test bench.
-                FwToTbSignalTransformer transformer = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile);
+                FwToTbSignalTransformer transformer = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile, _framework);
                 var tbSignalDescription = transformer.FwToTbSignalDescription(this);
                 var signalValue = tbSignalDescription.CreateSignalValue(sampleRate);
 
@@ -94,7 +94,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
                     if (signalValue.XVector is IFloatVectorValue xVectorFloat)
                     {
                         // Each helper is given a step of 1, so every sample becomes one quantity.
-                        var xVectorQuants = Framework.Utils.FloatVectorValueToListOfQuantities(xVectorFloat, ref xVectorIndex, 1, _framework);
+                        var xVectorQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.FloatVectorValueToListOfQuantities(xVectorFloat, ref xVectorIndex, 1, _framework);
 
                         {
                             // Reset because the x-vector conversion advanced the shared index;
@@ -103,7 +103,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
                             xVectorIndex = 0;
                             if (signalValue.FcnValues is IFloatVectorValue fcnValuesFloat)
                             {
-                                List<IFloatQuantity> fcnValuesFloatQuants = Framework.Utils.FloatVectorValueToListOfQuantities(fcnValuesFloat, ref xVectorIndex, 1, _framework);
+                                List<IFloatQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.FloatVectorValueToListOfQuantities(fcnValuesFloat, ref xVectorIndex, 1, _framework);
                                 var floatFloatCurve = quantityFactory.CreateFloatFloatCurveData();
                                 floatFloatCurve.XValues = xVectorQuants;
                                 floatFloatCurve.FcnValues = fcnValuesFloatQuants;
@@ -112,7 +112,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IBooleanVectorValue fcnValuesBool)
                             {
-                                IList<IBoolQuantity> fcnValuesFloatQuants = Framework.Utils.BooleanVectorValueToListOfQuantities(fcnValuesBool, ref xVectorIndex, 1, _framework);
+                                IList<IBoolQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.BooleanVectorValueToListOfQuantities(fcnValuesBool, ref xVectorIndex, 1, _framework);
                                 var floatBoolCurve = quantityFactory.CreateFloatBoolCurveData();
                                 floatBoolCurve.XValues = xVectorQuants;
                                 floatBoolCurve.FcnValues = fcnValuesFloatQuants;
@@ -121,7 +121,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IIntVectorValue fcnValuesInt)
                             {
-                                IList<IIntQuantity> fcnValuesFloatQuants = Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
+                                IList<IIntQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
                                 var floatIntCurve = quantityFactory.CreateFloatIntCurveData();
                                 floatIntCurve.XValues = xVectorQuants;
                                 floatIntCurve.FcnValues = fcnValuesFloatQuants;
@@ -130,7 +130,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IStringVectorValue fcnValuesString)
                             {
-                                IList<IStringQuantity> fcnValuesFloatQuants = Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
+                                IList<IStringQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
                                 var floatStringCurve = quantityFactory.CreateFloatStringCurveData();
                                 floatStringCurve.XValues = xVectorQuants;
                                 floatStringCurve.FcnValues = fcnValuesFloatQuants;
@@ -145,7 +145,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                     if (signalValue.XVector is IStringVectorValue xVectorString)
                     {
-                        IList<IStringQuantity> xVectorQuants = Framework.Utils.StringVectorValueToListOfQuantities(xVectorString, ref xVectorIndex, 1, _framework);
+                        IList<IStringQuantity> xVectorQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.StringVectorValueToListOfQuantities(xVectorString, ref xVectorIndex, 1, _framework);
 
                         {
                             // Same reset as for float x-values, before reading the function values
@@ -155,7 +155,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
                             // a vector value matches only one of these types.
                             if (signalValue.FcnValues is IBooleanVectorValue fcnValuesBool)
                             {
-                                IList<IBoolQuantity> fcnValuesBoolQuants = Framework.Utils.BooleanVectorValueToListOfQuantities(fcnValuesBool, ref xVectorIndex, 1, _framework);
+                                IList<IBoolQuantity> fcnValuesBoolQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.BooleanVectorValueToListOfQuantities(fcnValuesBool, ref xVectorIndex, 1, _framework);
                                 var stringBoolCurve = quantityFactory.CreateStringBoolCurveData();
                                 stringBoolCurve.XValues = xVectorQuants;
                                 stringBoolCurve.FcnValues = fcnValuesBoolQuants;
@@ -164,7 +164,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IFloatVectorValue fcnValuesFloat)
                             {
-                                var fcnValuesFloatQuants = Framework.Utils.FloatVectorValueToListOfQuantities(fcnValuesFloat, ref xVectorIndex, 1, _framework);
+                                var fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.FloatVectorValueToListOfQuantities(fcnValuesFloat, ref xVectorIndex, 1, _framework);
                                 var stringFloatCurve = quantityFactory.CreateStringFloatCurveData();
                                 stringFloatCurve.XValues = xVectorQuants;
                                 stringFloatCurve.FcnValues = fcnValuesFloatQuants;
@@ -173,7 +173,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IIntVectorValue fcnValuesInt)
                             {
-                                IList<IIntQuantity> fcnValuesFloatQuants = Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
+                                IList<IIntQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
                                 var stringIntCurve = quantityFactory.CreateStringIntCurveData();
                                 stringIntCurve.XValues = xVectorQuants;
                                 stringIntCurve.FcnValues = fcnValuesFloatQuants;
@@ -182,7 +182,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IStringVectorValue fcnValuesString)
                             {
-                                IList<IStringQuantity> fcnValuesFloatQuants = Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
+                                IList<IStringQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
                                 var stringStringCurve = quantityFactory.CreateStringStringCurveData();
                                 stringStringCurve.XValues = xVectorQuants;
                                 stringStringCurve.FcnValues = fcnValuesFloatQuants;

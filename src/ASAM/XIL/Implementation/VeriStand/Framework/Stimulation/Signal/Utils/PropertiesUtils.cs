@@ -1,6 +1,5 @@
 using System;
 
-using ASAM.XIL.Interfaces.Framework.Common.Logger;
 using ASAM.XIL.Interfaces.Framework.Common.Symbol;
 using ASAM.XIL.Interfaces.Framework.Common.Watcher;
 using ASAM.XIL.Interfaces.Framework.Error;

@@ -1,0 +1,306 @@
+// Stand-in for the testbench device's capturing: captures sampling a port's variables on a clock, their results, writers and the watcher factory.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer;
+using ASAM.XIL.Implementation.VeriStand.TestBench.Common.WatcherHandling;
+using ASAM.XIL.Implementation.VeriStand.TestBench.Ports;
+using ASAM.XIL.Interfaces.Testbench.Common.CaptureResult;
+using ASAM.XIL.Interfaces.Testbench.Common.Capturing;
+using ASAM.XIL.Interfaces.Testbench.Common.ValueContainer;
+using ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling;
+
+namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
+{
+    /// <summary>Keeps capture results in memory (the only kind of writer the stand-in has).</summary>
+    public class CaptureResultMemoryWriter : ICaptureResultWriter
+    {
+        public CaptureResultMemoryWriter(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+    }
+
+    public class CapturingFactory : ICapturingFactory
+    {
+        public const string MemoryWriterName = "MemoryWriter";
+        public const string ReadOnceMemoryWriterName = "NationalInstruments.VeriStand.ReadOnceMemoryWriter";
+
+        public ICaptureResultWriter CreateCaptureResultWriterByName(string name)
+        {
+            if (name != MemoryWriterName && name != ReadOnceMemoryWriterName)
+            {
+                throw Errors.Create(Errors.InvalidArgument, "Unknown capture result writer.", $"There is no writer named '{name}'.");
+            }
+            return new CaptureResultMemoryWriter(name);
+        }
+
+        public ICaptureResultWriter CreateCaptureResultMemoryWriter()
+        {
+            return new CaptureResultMemoryWriter(MemoryWriterName);
+        }
+    }
+
+    public class WatcherFactory : IWatcherFactory
+    {
+        public IConditionWatcher CreateConditionWatcher(string condition, IDictionary<string, string> variables)
+        {
+            return new ELNELIOConditionWatcher(condition, variables);
+        }
+
+        public IDurationWatcher CreateDurationWatcher(double duration)
+        {
+            return new ELNELIODurationWatcher(duration);
+        }
+    }
+
+    /// <summary>Signal groups by name; a capture's result has one, named after its task.</summary>
+    public class CaptureResult : ICaptureResult
+    {
+        private readonly Dictionary<string, ISignalGroupValue> groups = new Dictionary<string, ISignalGroupValue>();
+
+        public IList<string> SignalGroupNames { get; } = new List<string>();
+
+        public void Add(string name, ISignalGroupValue group)
+        {
+            groups.Add(name, group);
+            SignalGroupNames.Add(name);
+        }
+
+        public ISignalGroupValue GetSignalGroupValue(string signalGroupName)
+        {
+            if (signalGroupName == null || !groups.TryGetValue(signalGroupName, out ISignalGroupValue group))
+            {
+                throw Errors.Create(Errors.InvalidArgument, "Unknown signal group.", $"The result holds no signal group '{signalGroupName}'.");
+            }
+            return group;
+        }
+    }
+
+    /// <summary>
+    /// Samples the current values of its variables on its port: once at Start, every
+    /// <see cref="ClockMilliseconds"/> ms, whenever a value of the port is written, and once at
+    /// Stop; time is in seconds from Start. Of these samples every Downsampling-th is kept. A
+    /// duration stop trigger ends sampling after its duration plus the stop delay; a condition
+    /// start or stop trigger is held as given and not evaluated, so sampling starts at Start and
+    /// runs until Stop.
+    /// </summary>
+    public class Capture : ICapture
+    {
+        public const int ClockMilliseconds = 10;
+
+        private enum CaptureState
+        {
+            Configuration,
+            Running,
+            Finished
+        }
+
+        private readonly object sync = new object();
+        private readonly TestbenchPort port;
+        private readonly List<double> times = new List<double>();
+        private readonly ManualResetEventSlim finished = new ManualResetEventSlim(false);
+        private CaptureState state = CaptureState.Configuration;
+        private List<IBaseValue>[] columns = new List<IBaseValue>[0];
+        private IBaseValue[] kinds = new IBaseValue[0];
+        private IList<string> variables = new List<string>();
+        private ulong downsampling = 1;
+        private long retriggering;
+        private ulong sampleCount;
+        private int fetched;
+        private Stopwatch clock;
+        private Timer timer;
+
+        internal Capture(TestbenchPort port, string taskName)
+        {
+            this.port = port;
+            TaskName = taskName;
+        }
+
+        public string TaskName { get; }
+
+        public ICaptureResultWriter Writer { get; private set; }
+
+        public IWatcher StartTrigger { get; private set; }
+
+        public double StartDelay { get; private set; }
+
+        public IWatcher StopTrigger { get; private set; }
+
+        public double StopDelay { get; private set; }
+
+        public ulong Downsampling
+        {
+            get => downsampling;
+            set
+            {
+                if (value == 0)
+                {
+                    throw Errors.Create(Errors.InvalidArgument, "Invalid downsampling.", "Downsampling must be at least 1.");
+                }
+                Configure(() => downsampling = value);
+            }
+        }
+
+        public long Retriggering
+        {
+            get => retriggering;
+            set => Configure(() => retriggering = value);
+        }
+
+        public IList<string> Variables
+        {
+            get => variables;
+            set => Configure(() => variables = new List<string>(value ?? new List<string>()));
+        }
+
+        public void SetStartTriggerCondition(IWatcher watcher, double delay)
+        {
+            Configure(() =>
+            {
+                StartTrigger = watcher;
+                StartDelay = delay;
+            });
+        }
+
+        public void SetStopTriggerCondition(IWatcher watcher, double delay)
+        {
+            Configure(() =>
+            {
+                StopTrigger = watcher;
+                StopDelay = delay;
+            });
+        }
+
+        /// <summary>Starts sampling; the variables must be scalar variables of the port.</summary>
+        public void Start(ICaptureResultWriter writer)
+        {
+            lock (sync)
+            {
+                if (state == CaptureState.Running)
+                {
+                    throw Errors.IllegalState("Starting a capture", state);
+                }
+                // Each variable's samples keep the kind of value it holds now.
+                kinds = variables.Select(port.ReadValue).ToArray();
+                for (int i = 0; i < kinds.Length; i++)
+                {
+                    if (!Values.IsScalar(kinds[i]))
+                    {
+                        throw Errors.Create(Errors.InvalidArgument, "Invalid capture variable.", $"'{variables[i]}' is no scalar variable.");
+                    }
+                }
+                Writer = writer;
+                times.Clear();
+                columns = variables.Select(_ => new List<IBaseValue>()).ToArray();
+                sampleCount = 0;
+                fetched = 0;
+                finished.Reset();
+                clock = Stopwatch.StartNew();
+                state = CaptureState.Running;
+                Sample();
+                timer = new Timer(_ => SampleNow(), null, ClockMilliseconds, ClockMilliseconds);
+            }
+            port.Register(this, true);
+        }
+
+        /// <summary>Takes a last sample and ends sampling; the samples stay to be fetched.</summary>
+        public void Stop()
+        {
+            lock (sync)
+            {
+                if (state == CaptureState.Running)
+                {
+                    Sample();
+                    Finish();
+                }
+            }
+            port.Register(this, false);
+        }
+
+        /// <summary>Returns the samples not yet returned; with whenFinished, waits until sampling has ended.</summary>
+        public ICaptureResult Fetch(bool whenFinished)
+        {
+            if (whenFinished)
+            {
+                finished.Wait();
+            }
+            lock (sync)
+            {
+                int count = times.Count - fetched;
+                var xVector = new FloatVectorValue(times.Skip(fetched).Take(count));
+                var yVectors = columns.Select((column, i) => Values.ToVector(kinds[i], column.Skip(fetched).Take(count).ToList())).ToList();
+                fetched += count;
+                var result = new CaptureResult();
+                result.Add(TaskName ?? string.Empty, new SignalGroupValue(xVector, variables.ToList(), yVectors));
+                return result;
+            }
+        }
+
+        /// <summary>Takes a sample now if the capture is running.</summary>
+        internal void SampleNow()
+        {
+            lock (sync)
+            {
+                if (state == CaptureState.Running)
+                {
+                    Sample();
+                }
+            }
+        }
+
+        private void Sample()
+        {
+            double time = clock.Elapsed.TotalSeconds;
+            if (StopTrigger is IDurationWatcher duration && time > duration.Duration + StopDelay)
+            {
+                Finish();
+                return;
+            }
+            if (sampleCount++ % downsampling != 0)
+            {
+                return;
+            }
+            IBaseValue[] values;
+            try
+            {
+                values = variables.Select(port.ReadValue).ToArray();
+            }
+            catch (Exception)
+            {
+                // The port went away (disconnected or disposed): sampling ends.
+                Finish();
+                return;
+            }
+            times.Add(time);
+            for (int i = 0; i < values.Length; i++)
+            {
+                columns[i].Add(values[i]);
+            }
+        }
+
+        private void Finish()
+        {
+            timer?.Dispose();
+            timer = null;
+            state = CaptureState.Finished;
+            finished.Set();
+        }
+
+        private void Configure(Action change)
+        {
+            lock (sync)
+            {
+                if (state == CaptureState.Running)
+                {
+                    throw Errors.IllegalState("Changing a capture's configuration", state);
+                }
+                change();
+            }
+        }
+    }
+}

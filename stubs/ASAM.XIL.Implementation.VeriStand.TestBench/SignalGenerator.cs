@@ -1,0 +1,151 @@
+// Stand-in for the testbench device's signal generator: a state machine over a description set and its assignments (it plays no values).
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using ASAM.XIL.Interfaces.Testbench.Common.Signal;
+using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
+using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator.Enum;
+
+namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.SignalGenerator
+{
+    /// <summary>
+    /// STOPPED → (LoadToTarget) LOADED → (Start) RUNNING ⇄ (Pause/Start) PAUSED → (Stop) STOPPED;
+    /// DestroyOnTarget returns to STOPPED from any state. Other transitions throw the testbench
+    /// exception with the illegal-state code. ElapsedTime counts the seconds spent running since
+    /// the last load. A generator without a binding (a container for files) cannot be loaded.
+    /// </summary>
+    public class ELNELIOSignalGenerator : ISignalGenerator
+    {
+        private readonly object sync = new object();
+        private readonly Stopwatch running = new Stopwatch();
+        private IDictionary<string, string> assignments = new Dictionary<string, string>();
+        private ISignalDescriptionSet signalDescriptionSet;
+
+        public ELNELIOSignalGenerator(GatewayBindingManager bindingManager)
+        {
+            BindingManager = bindingManager;
+        }
+
+        public GatewayBindingManager BindingManager { get; private set; }
+
+        public SignalGeneratorState State { get; private set; } = SignalGeneratorState.STOPPED;
+
+        public double ElapsedTime
+        {
+            get
+            {
+                lock (sync)
+                {
+                    return running.Elapsed.TotalSeconds;
+                }
+            }
+        }
+
+        /// <summary>Signal name → variable; settable while stopped.</summary>
+        public IDictionary<string, string> Assignments
+        {
+            get => assignments;
+            set
+            {
+                lock (sync)
+                {
+                    Expect("Setting the assignments", SignalGeneratorState.STOPPED);
+                    assignments = value == null ? new Dictionary<string, string>() : new Dictionary<string, string>(value);
+                }
+            }
+        }
+
+        public ISignalDescriptionSet SignalDescriptionSet
+        {
+            get => signalDescriptionSet;
+            set
+            {
+                lock (sync)
+                {
+                    Expect("Setting the signal description set", SignalGeneratorState.STOPPED);
+                    signalDescriptionSet = value;
+                }
+            }
+        }
+
+        /// <summary>Checks every assigned description is in the set and every variable is on the port.</summary>
+        public void LoadToTarget()
+        {
+            lock (sync)
+            {
+                Expect("Loading", SignalGeneratorState.STOPPED);
+                if (BindingManager?.Port == null)
+                {
+                    throw Errors.Create(Errors.InvalidArgument, "Load failed.", "The signal generator is bound to no port.");
+                }
+                var names = new HashSet<string>((signalDescriptionSet ?? Enumerable.Empty<ISignalDescription>()).Where(d => d != null).Select(d => d.Name));
+                foreach (var assignment in assignments)
+                {
+                    if (!names.Contains(assignment.Key))
+                    {
+                        throw Errors.Create(Errors.InvalidArgument, "Load failed.", $"Signal '{assignment.Key}' is not in the signal description set.");
+                    }
+                    if (!BindingManager.Port.HasVariable(assignment.Value))
+                    {
+                        throw Errors.UnknownVariable(BindingManager.Port.Name, assignment.Value);
+                    }
+                }
+                running.Reset();
+                State = SignalGeneratorState.LOADED;
+            }
+        }
+
+        public void Start()
+        {
+            lock (sync)
+            {
+                Expect("Starting", SignalGeneratorState.LOADED, SignalGeneratorState.PAUSED);
+                running.Start();
+                State = SignalGeneratorState.RUNNING;
+            }
+        }
+
+        public void Pause()
+        {
+            lock (sync)
+            {
+                Expect("Pausing", SignalGeneratorState.RUNNING);
+                running.Stop();
+                State = SignalGeneratorState.PAUSED;
+            }
+        }
+
+        public void Stop()
+        {
+            lock (sync)
+            {
+                Expect("Stopping", SignalGeneratorState.RUNNING, SignalGeneratorState.PAUSED);
+                running.Stop();
+                State = SignalGeneratorState.STOPPED;
+            }
+        }
+
+        public void DestroyOnTarget()
+        {
+            lock (sync)
+            {
+                running.Stop();
+                State = SignalGeneratorState.STOPPED;
+            }
+        }
+
+        public void Dispose()
+        {
+            DestroyOnTarget();
+            BindingManager = null;
+        }
+
+        private void Expect(string what, params SignalGeneratorState[] allowed)
+        {
+            if (!allowed.Contains(State))
+            {
+                throw Errors.IllegalState(what, State);
+            }
+        }
+    }
+}

@@ -218,6 +218,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
                 "An error occurred in saving the signal generator. Reason: {0}."
             },
             {
+                FrameworkErrorCodes.eSIGNAL_DESCRIPTION_NOT_FOUND,
+                "A signal description with the name {0} is not found."
+            },
+            {
                 FrameworkErrorCodes.eMEASURING_INVALID_RECORDED_VARIABLE,
                 "Used Framework Variable inside condition is not part of acquisition."
             },

@@ -83,8 +83,8 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
 
     /// <summary>
     /// Samples the current values of its variables on its port: once at Start, every
-    /// <see cref="ClockMilliseconds"/> ms, whenever a value of the port is written, and once at
-    /// Stop; time is in seconds from Start. Of these samples every Downsampling-th is kept. A
+    /// <see cref="ClockMilliseconds"/> ms and once at Stop; time is in seconds from Start, each
+    /// value vector carries its channel's unit. Of these samples every Downsampling-th is kept. A
     /// duration stop trigger ends sampling after its duration plus the stop delay; a condition
     /// start or stop trigger is held as given and not evaluated, so sampling starts at Start and
     /// runs until Stop.
@@ -107,13 +107,14 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
         private CaptureState state = CaptureState.Configuration;
         private List<IBaseValue>[] columns = new List<IBaseValue>[0];
         private IBaseValue[] kinds = new IBaseValue[0];
+        private string[] units = new string[0];
         private IList<string> variables = new List<string>();
         private ulong downsampling = 1;
         private long retriggering;
         private ulong sampleCount;
         private int fetched;
         private Stopwatch clock;
-        private Timer timer;
+        private Thread sampler;
 
         internal Capture(TestbenchPort port, string taskName)
         {
@@ -187,6 +188,7 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
                 }
                 // Each variable's samples keep the kind of value it holds now.
                 kinds = variables.Select(port.ReadValue).ToArray();
+                units = variables.Select(port.UnitOf).ToArray();
                 for (int i = 0; i < kinds.Length; i++)
                 {
                     if (!Values.IsScalar(kinds[i]))
@@ -203,7 +205,9 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
                 clock = Stopwatch.StartNew();
                 state = CaptureState.Running;
                 Sample();
-                timer = new Timer(_ => SampleNow(), null, ClockMilliseconds, ClockMilliseconds);
+                // Its own clock thread: timer callbacks on the thread pool can starve while callers block.
+                sampler = new Thread(SampleOnClock) { IsBackground = true };
+                sampler.Start();
             }
             port.Register(this, true);
         }
@@ -233,7 +237,7 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
             {
                 int count = times.Count - fetched;
                 var xVector = new FloatVectorValue(times.Skip(fetched).Take(count));
-                var yVectors = columns.Select((column, i) => Values.ToVector(kinds[i], column.Skip(fetched).Take(count).ToList())).ToList();
+                var yVectors = columns.Select((column, i) => WithUnit(Values.ToVector(kinds[i], column.Skip(fetched).Take(count).ToList()), units[i])).ToList();
                 fetched += count;
                 var result = new CaptureResult();
                 result.Add(TaskName ?? string.Empty, new SignalGroupValue(xVector, variables.ToList(), yVectors));
@@ -241,8 +245,14 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
             }
         }
 
+        private static IVectorValue WithUnit(IVectorValue vector, string unit)
+        {
+            ((ValueAttributes)vector.Attributes).Unit = unit ?? string.Empty;
+            return vector;
+        }
+
         /// <summary>Takes a sample now if the capture is running.</summary>
-        internal void SampleNow()
+        private void SampleNow()
         {
             lock (sync)
             {
@@ -250,6 +260,15 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
                 {
                     Sample();
                 }
+            }
+        }
+
+        /// <summary>Samples every ClockMilliseconds ms until sampling ends or a newer run takes over.</summary>
+        private void SampleOnClock()
+        {
+            while (!finished.Wait(ClockMilliseconds) && sampler == Thread.CurrentThread)
+            {
+                SampleNow();
             }
         }
 
@@ -285,8 +304,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
 
         private void Finish()
         {
-            timer?.Dispose();
-            timer = null;
             state = CaptureState.Finished;
             finished.Set();
         }

@@ -239,7 +239,15 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
             {
                 Find(label).Value = value;
             }
-            ActiveCaptures().ForEach(capture => capture.SampleNow());
+        }
+
+        /// <summary>The unit of the channel behind a label.</summary>
+        internal string UnitOf(string label)
+        {
+            lock (valueLock)
+            {
+                return Find(label).Channel.Units;
+            }
         }
 
         internal IVariableInfo VariableInfo(string label)

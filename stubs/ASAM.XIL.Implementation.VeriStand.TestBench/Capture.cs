@@ -17,12 +17,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
     /// <summary>Keeps capture results in memory (the only kind of writer the stand-in has).</summary>
     public class CaptureResultMemoryWriter : ICaptureResultWriter
     {
-        public CaptureResultMemoryWriter(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
     }
 
     public class CapturingFactory : ICapturingFactory
@@ -36,12 +30,12 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
             {
                 throw Errors.Create(Errors.InvalidArgument, "Unknown capture result writer.", $"There is no writer named '{name}'.");
             }
-            return new CaptureResultMemoryWriter(name);
+            return new CaptureResultMemoryWriter();
         }
 
         public ICaptureResultWriter CreateCaptureResultMemoryWriter()
         {
-            return new CaptureResultMemoryWriter(MemoryWriterName);
+            return new CaptureResultMemoryWriter();
         }
     }
 
@@ -85,9 +79,8 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
     /// Samples the current values of its variables on its port: once at Start, every
     /// <see cref="ClockMilliseconds"/> ms and once at Stop; time is in seconds from Start, each
     /// value vector carries its channel's unit. Of these samples every Downsampling-th is kept. A
-    /// duration stop trigger ends sampling after its duration plus the stop delay; a condition
-    /// start or stop trigger is held as given and not evaluated, so sampling starts at Start and
-    /// runs until Stop.
+    /// duration stop trigger ends sampling after its duration plus the stop delay; a start trigger
+    /// and a condition stop trigger are not evaluated, so sampling starts at Start and runs until Stop.
     /// </summary>
     public class Capture : ICapture
     {
@@ -124,12 +117,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
 
         public string TaskName { get; }
 
-        public ICaptureResultWriter Writer { get; private set; }
-
-        public IWatcher StartTrigger { get; private set; }
-
-        public double StartDelay { get; private set; }
-
         public IWatcher StopTrigger { get; private set; }
 
         public double StopDelay { get; private set; }
@@ -161,11 +148,7 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
 
         public void SetStartTriggerCondition(IWatcher watcher, double delay)
         {
-            Configure(() =>
-            {
-                StartTrigger = watcher;
-                StartDelay = delay;
-            });
+            Configure(() => { });
         }
 
         public void SetStopTriggerCondition(IWatcher watcher, double delay)
@@ -196,7 +179,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
                         throw Errors.Create(Errors.InvalidArgument, "Invalid capture variable.", $"'{variables[i]}' is no scalar variable.");
                     }
                 }
-                Writer = writer;
                 times.Clear();
                 columns = variables.Select(_ => new List<IBaseValue>()).ToArray();
                 sampleCount = 0;

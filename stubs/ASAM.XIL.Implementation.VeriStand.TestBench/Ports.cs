@@ -35,16 +35,10 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
     /// </summary>
     public class PortConfiguration : IMAPortConfig, IECUMPortConfig, IECUCPortConfig, IDiagPortConfig, IEESPortConfig, INetworkPortConfig
     {
-        private PortConfiguration(string filePath, string projectPath, IList<KeyValuePair<string, ChannelType>> channels)
+        private PortConfiguration(IList<KeyValuePair<string, ChannelType>> channels)
         {
-            FilePath = filePath;
-            ProjectPath = projectPath;
             Channels = channels;
         }
-
-        public string FilePath { get; }
-
-        public string ProjectPath { get; }
 
         /// <summary>Testbench label (node path) and channel, aliases giving their target channel.</summary>
         public IList<KeyValuePair<string, ChannelType>> Channels { get; }
@@ -81,7 +75,7 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
                         channels.Add(new KeyValuePair<string, ChannelType>(node.NodePath, channel));
                     }
                 }
-                return new PortConfiguration(Path.GetFullPath(filePath), project, channels);
+                return new PortConfiguration(channels);
             }
             catch (Exception e)
             {
@@ -139,17 +133,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
         public override string ToString()
         {
             return $"{GetType().Name} '{Name}' ({CurrentState})";
-        }
-
-        internal IList<string> VariableNames
-        {
-            get
-            {
-                lock (valueLock)
-                {
-                    return cells.Keys.ToList();
-                }
-            }
         }
 
         internal bool HasVariable(string label)
@@ -308,61 +291,70 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
         }
     }
 
+    /// <summary>
+    /// A port kind with its state machine over <typeparamref name="TState"/>, whose default
+    /// (value 0) is Disconnected.
+    /// </summary>
+    public abstract class TestbenchPort<TState> : TestbenchPort where TState : struct, Enum
+    {
+        protected TestbenchPort(string name) : base(name)
+        {
+        }
+
+        public TState State { get; private set; }
+
+        protected override bool IsConfigured => !State.Equals(default(TState));
+
+        protected override object CurrentState => State;
+
+        /// <summary>Takes the configuration's variables if allowed (by default: only when disconnected).</summary>
+        protected void Connect(object config, TState to, bool? allowed = null)
+        {
+            if (!(allowed ?? !IsConfigured))
+            {
+                throw Errors.IllegalState("Configuring", State);
+            }
+            Apply(config);
+            State = to;
+        }
+
+        /// <summary>Moves to <paramref name="to"/> from one of the states <paramref name="from"/>.</summary>
+        protected void Step(string what, TState to, params TState[] from)
+        {
+            CheckNotDisposed();
+            if (Array.IndexOf(from, State) < 0)
+            {
+                throw Errors.IllegalState(what, State);
+            }
+            State = to;
+        }
+
+        public virtual void Disconnect()
+        {
+            CheckNotDisposed();
+            OnDisconnect();
+            State = default(TState);
+        }
+    }
+
     /// <summary>Model access port: Disconnected → (Configure) Stopped → (StartSimulation) Running ⇄ Paused; Disconnect from any.</summary>
-    public class MAPort : TestbenchPort, IMAPort
+    public class MAPort : TestbenchPort<MAPortState>, IMAPort
     {
         public MAPort(string name) : base(name)
         {
         }
 
-        public MAPortState State { get; private set; } = MAPortState.Disconnected;
-
-        protected override bool IsConfigured => State != MAPortState.Disconnected;
-
-        protected override object CurrentState => State;
-
-        public IMAPortConfig LoadConfiguration(string filePath)
-        {
-            return Load(filePath);
-        }
+        public IMAPortConfig LoadConfiguration(string filePath) => Load(filePath);
 
         /// <summary>A running or paused simulation is only reconfigured when forced; it is stopped then.</summary>
         public void Configure(IMAPortConfig config, bool forceConfig)
         {
-            if ((State == MAPortState.Running || State == MAPortState.Paused) && !forceConfig)
-            {
-                throw Errors.IllegalState("Configuring without force", State);
-            }
-            Apply(config);
-            State = MAPortState.Stopped;
+            Connect(config, MAPortState.Stopped, forceConfig || (State != MAPortState.Running && State != MAPortState.Paused));
         }
 
-        public void StartSimulation()
-        {
-            CheckNotDisposed();
-            if (State != MAPortState.Stopped && State != MAPortState.Paused)
-            {
-                throw Errors.IllegalState("Starting the simulation", State);
-            }
-            State = MAPortState.Running;
-        }
+        public void StartSimulation() => Step("Starting the simulation", MAPortState.Running, MAPortState.Stopped, MAPortState.Paused);
 
-        public void PauseSimulation()
-        {
-            CheckNotDisposed();
-            if (State != MAPortState.Running)
-            {
-                throw Errors.IllegalState("Pausing the simulation", State);
-            }
-            State = MAPortState.Paused;
-        }
-
-        public void Disconnect()
-        {
-            CheckNotDisposed();
-            OnDisconnect();
-            State = MAPortState.Disconnected;
-        }
+        public void PauseSimulation() => Step("Pausing the simulation", MAPortState.Paused, MAPortState.Running);
 
         public IBaseValue Read(string variableName) => ReadValue(variableName);
 
@@ -376,46 +368,17 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
     }
 
     /// <summary>ECU measurement port, read only: Disconnected → (Configure) Stopped → (StartMeasurement) Running.</summary>
-    public class ECUMPort : TestbenchPort, IECUMPort
+    public class ECUMPort : TestbenchPort<ECUMPortState>, IECUMPort
     {
         public ECUMPort(string name) : base(name)
         {
         }
 
-        public ECUMPortState State { get; private set; } = ECUMPortState.Disconnected;
-
-        protected override bool IsConfigured => State != ECUMPortState.Disconnected;
-
-        protected override object CurrentState => State;
-
         public IECUMPortConfig LoadConfiguration(string filePath) => Load(filePath);
 
-        public void Configure(IECUMPortConfig config)
-        {
-            if (State != ECUMPortState.Disconnected)
-            {
-                throw Errors.IllegalState("Configuring", State);
-            }
-            Apply(config);
-            State = ECUMPortState.Stopped;
-        }
+        public void Configure(IECUMPortConfig config) => Connect(config, ECUMPortState.Stopped);
 
-        public void StartMeasurement()
-        {
-            CheckNotDisposed();
-            if (State != ECUMPortState.Stopped)
-            {
-                throw Errors.IllegalState("Starting the measurement", State);
-            }
-            State = ECUMPortState.Running;
-        }
-
-        public void Disconnect()
-        {
-            CheckNotDisposed();
-            OnDisconnect();
-            State = ECUMPortState.Disconnected;
-        }
+        public void StartMeasurement() => Step("Starting the measurement", ECUMPortState.Running, ECUMPortState.Stopped);
 
         public IBaseValue Read(string variableName) => ReadValue(variableName);
 
@@ -425,46 +388,17 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
     }
 
     /// <summary>ECU calibration port: Disconnected → (Configure) Offline → (StartOnlineCalibration) Online.</summary>
-    public class ECUCPort : TestbenchPort, IECUCPort
+    public class ECUCPort : TestbenchPort<ECUCPortState>, IECUCPort
     {
         public ECUCPort(string name) : base(name)
         {
         }
 
-        public ECUCPortState State { get; private set; } = ECUCPortState.Disconnected;
-
-        protected override bool IsConfigured => State != ECUCPortState.Disconnected;
-
-        protected override object CurrentState => State;
-
         public IECUCPortConfig LoadConfiguration(string filePath) => Load(filePath);
 
-        public void Configure(IECUCPortConfig config)
-        {
-            if (State != ECUCPortState.Disconnected)
-            {
-                throw Errors.IllegalState("Configuring", State);
-            }
-            Apply(config);
-            State = ECUCPortState.Offline;
-        }
+        public void Configure(IECUCPortConfig config) => Connect(config, ECUCPortState.Offline);
 
-        public void StartOnlineCalibration(LoadingType loadingType)
-        {
-            CheckNotDisposed();
-            if (State != ECUCPortState.Offline)
-            {
-                throw Errors.IllegalState("Starting online calibration", State);
-            }
-            State = ECUCPortState.Online;
-        }
-
-        public void Disconnect()
-        {
-            CheckNotDisposed();
-            OnDisconnect();
-            State = ECUCPortState.Disconnected;
-        }
+        public void StartOnlineCalibration(LoadingType loadingType) => Step("Starting online calibration", ECUCPortState.Online, ECUCPortState.Offline);
 
         public IBaseValue Read(string variableName) => ReadValue(variableName);
 
@@ -476,46 +410,17 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
     }
 
     /// <summary>Network port: Disconnected → (Configure) Stopped → (Start) Running.</summary>
-    public class NetworkPort : TestbenchPort, INetworkPort
+    public class NetworkPort : TestbenchPort<NPState>, INetworkPort
     {
         public NetworkPort(string name) : base(name)
         {
         }
 
-        public NPState State { get; private set; } = NPState.Disconnected;
-
-        protected override bool IsConfigured => State != NPState.Disconnected;
-
-        protected override object CurrentState => State;
-
         public INetworkPortConfig LoadConfiguration(string filePath) => Load(filePath);
 
-        public void Configure(INetworkPortConfig config)
-        {
-            if (State != NPState.Disconnected)
-            {
-                throw Errors.IllegalState("Configuring", State);
-            }
-            Apply(config);
-            State = NPState.Stopped;
-        }
+        public void Configure(INetworkPortConfig config) => Connect(config, NPState.Stopped);
 
-        public void Start()
-        {
-            CheckNotDisposed();
-            if (State != NPState.Stopped)
-            {
-                throw Errors.IllegalState("Starting", State);
-            }
-            State = NPState.Running;
-        }
-
-        public void Disconnect()
-        {
-            CheckNotDisposed();
-            OnDisconnect();
-            State = NPState.Disconnected;
-        }
+        public void Start() => Step("Starting", NPState.Running, NPState.Stopped);
 
         public IBaseValue Read(string variableName) => ReadValue(variableName);
 
@@ -525,88 +430,43 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Ports
     }
 
     /// <summary>Diagnostics port: Disconnected → (Configure) Connected → (Disconnect) Disconnected.</summary>
-    public class DiagPort : TestbenchPort, IDiagPort
+    public class DiagPort : TestbenchPort<DiagPortState>, IDiagPort
     {
         public DiagPort(string name) : base(name)
         {
         }
 
-        public DiagPortState State { get; private set; } = DiagPortState.Disconnected;
-
-        protected override bool IsConfigured => State != DiagPortState.Disconnected;
-
-        protected override object CurrentState => State;
-
         public IDiagPortConfig LoadConfiguration(string filePath) => Load(filePath);
 
-        public void Configure(IDiagPortConfig config)
-        {
-            if (State != DiagPortState.Disconnected)
-            {
-                throw Errors.IllegalState("Configuring", State);
-            }
-            Apply(config);
-            State = DiagPortState.Connected;
-        }
-
-        public void Disconnect()
-        {
-            CheckNotDisposed();
-            OnDisconnect();
-            State = DiagPortState.Disconnected;
-        }
+        public void Configure(IDiagPortConfig config) => Connect(config, DiagPortState.Connected);
     }
 
     /// <summary>
     /// Electrical error simulation port: Disconnected → (Configure) Connected → (Download)
     /// Downloaded → (Activate) Activated, and back by Deactivate, Unload, Disconnect.
     /// </summary>
-    public class EESPort : TestbenchPort, IEESPort
+    public class EESPort : TestbenchPort<EESPortState>, IEESPort
     {
         public EESPort(string name) : base(name)
         {
         }
 
-        public EESPortState State { get; private set; } = EESPortState.Disconnected;
-
-        protected override bool IsConfigured => State != EESPortState.Disconnected;
-
-        protected override object CurrentState => State;
-
         public IEESPortConfig LoadConfiguration(string filePath) => Load(filePath);
 
-        public void Configure(IEESPortConfig config)
+        public void Configure(IEESPortConfig config) => Connect(config, EESPortState.Connected);
+
+        public void Download() => Step("Downloading", EESPortState.Downloaded, EESPortState.Connected);
+
+        public void Activate() => Step("Activating", EESPortState.Activated, EESPortState.Downloaded);
+
+        public void Deactivate() => Step("Deactivating", EESPortState.Downloaded, EESPortState.Activated);
+
+        public void Unload() => Step("Unloading", EESPortState.Connected, EESPortState.Downloaded);
+
+        public override void Disconnect()
         {
-            if (State != EESPortState.Disconnected)
-            {
-                throw Errors.IllegalState("Configuring", State);
-            }
-            Apply(config);
-            State = EESPortState.Connected;
-        }
-
-        public void Download() => Step("Downloading", EESPortState.Connected, EESPortState.Downloaded);
-
-        public void Activate() => Step("Activating", EESPortState.Downloaded, EESPortState.Activated);
-
-        public void Deactivate() => Step("Deactivating", EESPortState.Activated, EESPortState.Downloaded);
-
-        public void Unload() => Step("Unloading", EESPortState.Downloaded, EESPortState.Connected);
-
-        public void Disconnect()
-        {
-            Step("Disconnecting", EESPortState.Connected, EESPortState.Disconnected);
+            Step("Disconnecting", EESPortState.Disconnected, EESPortState.Connected);
             OnDisconnect();
-        }
-
-        private void Step(string what, EESPortState from, EESPortState to)
-        {
-            CheckNotDisposed();
-            if (State != from)
-            {
-                throw Errors.IllegalState(what, State);
-            }
-            State = to;
         }
     }
 }

@@ -405,16 +405,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Testbench.Common.Signal
 
         public IDictionary<string, string> CustomProperties { get; set; } = new Dictionary<string, string>();
 
-        public int Count => descriptions.Count;
-
         public void Add(ISignalDescription description)
         {
             descriptions.Add(description);
-        }
-
-        public ISignalDescription GetByName(string name)
-        {
-            return descriptions.FirstOrDefault(description => description?.Name == name);
         }
 
         public IEnumerator<ISignalDescription> GetEnumerator() => descriptions.GetEnumerator();

@@ -95,49 +95,39 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.SignalGenerator
             }
         }
 
-        public void Start()
-        {
-            lock (sync)
-            {
-                Expect("Starting", SignalGeneratorState.LOADED, SignalGeneratorState.PAUSED);
-                running.Start();
-                State = SignalGeneratorState.RUNNING;
-            }
-        }
+        public void Start() => Step("Starting", SignalGeneratorState.RUNNING, SignalGeneratorState.LOADED, SignalGeneratorState.PAUSED);
 
-        public void Pause()
-        {
-            lock (sync)
-            {
-                Expect("Pausing", SignalGeneratorState.RUNNING);
-                running.Stop();
-                State = SignalGeneratorState.PAUSED;
-            }
-        }
+        public void Pause() => Step("Pausing", SignalGeneratorState.PAUSED, SignalGeneratorState.RUNNING);
 
-        public void Stop()
-        {
-            lock (sync)
-            {
-                Expect("Stopping", SignalGeneratorState.RUNNING, SignalGeneratorState.PAUSED);
-                running.Stop();
-                State = SignalGeneratorState.STOPPED;
-            }
-        }
+        public void Stop() => Step("Stopping", SignalGeneratorState.STOPPED, SignalGeneratorState.RUNNING, SignalGeneratorState.PAUSED);
 
-        public void DestroyOnTarget()
-        {
-            lock (sync)
-            {
-                running.Stop();
-                State = SignalGeneratorState.STOPPED;
-            }
-        }
+        public void DestroyOnTarget() => Step(null, SignalGeneratorState.STOPPED);
 
         public void Dispose()
         {
             DestroyOnTarget();
             BindingManager = null;
+        }
+
+        /// <summary>Moves to <paramref name="to"/> from one of the states <paramref name="from"/> (from any when none are given).</summary>
+        private void Step(string what, SignalGeneratorState to, params SignalGeneratorState[] from)
+        {
+            lock (sync)
+            {
+                if (from.Length > 0)
+                {
+                    Expect(what, from);
+                }
+                if (to == SignalGeneratorState.RUNNING)
+                {
+                    running.Start();
+                }
+                else
+                {
+                    running.Stop();
+                }
+                State = to;
+            }
         }
 
         private void Expect(string what, params SignalGeneratorState[] allowed)

@@ -3,7 +3,6 @@ using System;
 using ASAM.XIL.Implementation.Testbench.Common.Error;
 using ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing;
 using ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer;
-using ASAM.XIL.Implementation.VeriStand.TestBench.Common.WatcherHandling;
 using ASAM.XIL.Implementation.VeriStand.TestBench.Ports;
 using ASAM.XIL.Interfaces.Testbench;
 using ASAM.XIL.Interfaces.Testbench.Common.Capturing;

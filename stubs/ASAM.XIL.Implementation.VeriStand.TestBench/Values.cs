@@ -27,16 +27,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer
         public long Value { get; }
     }
 
-    public class UintValue : IUintValue
-    {
-        public UintValue(ulong value)
-        {
-            Value = value;
-        }
-
-        public ulong Value { get; }
-    }
-
     public class BooleanValue : IBooleanValue
     {
         public BooleanValue(bool value)
@@ -177,7 +167,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer
             {
                 case IFloatValue f: return f.Value;
                 case IIntValue i: return i.Value;
-                case IUintValue u: return u.Value;
                 case IBooleanValue b: return b.Value ? 1.0 : 0.0;
                 case IStringValue s: return double.Parse(s.Value, CultureInfo.InvariantCulture);
                 default: throw new InvalidCastException($"{value?.GetType().Name ?? "null"} is no scalar value.");
@@ -186,7 +175,7 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer
 
         public static bool IsScalar(IBaseValue value)
         {
-            return value is IFloatValue || value is IIntValue || value is IUintValue || value is IBooleanValue || value is IStringValue;
+            return value is IFloatValue || value is IIntValue || value is IBooleanValue || value is IStringValue;
         }
 
         /// <summary>A vector of the kind of <paramref name="kind"/>, the samples converted to it.</summary>
@@ -195,7 +184,6 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer
             switch (kind)
             {
                 case IIntValue _:
-                case IUintValue _:
                     return new IntVectorValue(samples.Select(s => (long)ToDouble(s)));
                 case IBooleanValue _:
                     return new BooleanVectorValue(samples.Select(s => ToDouble(s) != 0.0));

@@ -27,11 +27,6 @@ namespace NI.USI
         eInt8 = 1,
         eInt16 = 2,
         eInt32 = 3,
-        eInt64 = 4,
-        eUInt8 = 5,
-        eUInt16 = 6,
-        eUInt32 = 7,
-        eUInt64 = 8,
         eFloat32 = 10,
         eFloat64 = 11,
         eZeroTerminatedString = 20,
@@ -48,8 +43,6 @@ namespace NI.USI
     {
         /// <summary>Read an existing file; nothing can be committed.</summary>
         USI_OPEN_MODE_READ = 0,
-        /// <summary>Open an existing file to change it.</summary>
-        USI_OPEN_MODE_WRITE = 1,
         /// <summary>Create the file, replacing an existing one.</summary>
         USI_OPEN_MODE_CREATE = 2
     }
@@ -351,11 +344,6 @@ namespace NationalInstruments.CBSCommon.UsiDotNetApi
                 case tUsiType.eInt8: return (long)Convert.ToSByte(value, invariant);
                 case tUsiType.eInt16: return (long)Convert.ToInt16(value, invariant);
                 case tUsiType.eInt32: return (long)Convert.ToInt32(value, invariant);
-                case tUsiType.eInt64: return Convert.ToInt64(value, invariant);
-                case tUsiType.eUInt8: return (long)Convert.ToByte(value, invariant);
-                case tUsiType.eUInt16: return (long)Convert.ToUInt16(value, invariant);
-                case tUsiType.eUInt32: return (long)Convert.ToUInt32(value, invariant);
-                case tUsiType.eUInt64: return Convert.ToUInt64(value, invariant);
                 case tUsiType.eFloat32: return (double)Convert.ToSingle(value, invariant);
                 case tUsiType.eFloat64: return Convert.ToDouble(value, invariant);
                 default: throw new InvalidOperationException($"Channel '{Name}' has no valid type.");

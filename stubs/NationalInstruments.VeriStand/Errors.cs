@@ -15,8 +15,7 @@ namespace NationalInstruments.VeriStand
         RecorderResultWriterTypeNotFound = -307604,
         XIL_API_MeasuringFail = -307605,
         XilApiDataNotInitialized = -307606,
-        PlayerSignalGeneratorValueSegmentNotSupported = -307607,
-        InvalidConfiguration = -307650
+        PlayerSignalGeneratorValueSegmentNotSupported = -307607
     }
 
     /// <summary>
@@ -32,11 +31,8 @@ namespace NationalInstruments.VeriStand
         public VeriStandException(ErrorCode error, string message, Exception innerException)
             : base(message, innerException)
         {
-            Error = error;
             HResult = (int)error;
         }
-
-        public ErrorCode Error { get; }
     }
 
     /// <summary>
@@ -48,11 +44,6 @@ namespace NationalInstruments.VeriStand
             : base(ErrorCode.UnexpectedError, "An unexpected error occurred.")
         {
         }
-
-        public UnexpectedErrorException(string message)
-            : base(ErrorCode.UnexpectedError, message)
-        {
-        }
     }
 
     /// <summary>
@@ -60,9 +51,7 @@ namespace NationalInstruments.VeriStand
     /// </summary>
     public static class VersionInformation
     {
-        public static Version Version { get; } = new Version(1, 0);
-
-        /// <summary>Major and minor version, e.g. "1.0".</summary>
-        public static string MajorString => Version.ToString(2);
+        /// <summary>Major and minor version.</summary>
+        public const string MajorString = "1.0";
     }
 }

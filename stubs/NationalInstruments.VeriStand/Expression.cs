@@ -17,14 +17,8 @@ namespace NationalInstruments.VeriStand.RealTimeSequenceDefinitionApi
         /// </summary>
         public Expression(string text, out bool isValid, out string errorMessage)
         {
-            Text = text;
-            VariableNames = RealTimeSequenceDefinitionApiUtilities.ExpressionUtilities.GetVariableNames(text, out isValid, out errorMessage);
+            RealTimeSequenceDefinitionApiUtilities.ExpressionUtilities.GetVariableNames(text, out isValid, out errorMessage);
         }
-
-        public string Text { get; }
-
-        /// <summary>The distinct variable names the expression reads, in order of first use.</summary>
-        public string[] VariableNames { get; }
     }
 }
 

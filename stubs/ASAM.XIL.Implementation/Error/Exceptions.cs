@@ -19,29 +19,24 @@ namespace ASAM.XIL.Implementation.Framework.Error
     /// </summary>
     public static class ControlExceptionFactory
     {
-        public const ulong eCONTROL_LOAD_CONFIGURATION_FAILED = 12001;
-        public const ulong eCONTROL_INIT_FAILED = 12002;
-        public const ulong eCONTROL_SHUTDOWN_FAILED = 12003;
-        public const ulong eCONTROL_NO_CONFIGURATION = 12004;
-
         public static FrameworkException Create_eCONTROL_LOAD_CONFIGURATION_FAILED(Exception cause)
         {
-            return Create(cause, eCONTROL_LOAD_CONFIGURATION_FAILED, "Loading the framework configuration failed.");
+            return Create(cause, 12001, "Loading the framework configuration failed.");
         }
 
         public static FrameworkException Create_eCONTROL_INIT_FAILED(Exception cause)
         {
-            return Create(cause, eCONTROL_INIT_FAILED, "Initialising the framework failed.");
+            return Create(cause, 12002, "Initialising the framework failed.");
         }
 
         public static FrameworkException Create_eCONTROL_SHUTDOWN_FAILED(Exception cause)
         {
-            return Create(cause, eCONTROL_SHUTDOWN_FAILED, "Shutting down the framework failed.");
+            return Create(cause, 12003, "Shutting down the framework failed.");
         }
 
         public static FrameworkException Create_eCONTROL_NO_CONFIGURATION()
         {
-            return Create(null, eCONTROL_NO_CONFIGURATION, "The framework has no configuration: call Init first.");
+            return Create(null, 12004, "The framework has no configuration: call Init first.");
         }
 
         private static FrameworkException Create(Exception cause, ulong code, string text)
@@ -72,17 +67,17 @@ namespace ASAM.XIL.Implementation.Testbench.Common.Error
     {
         public static TestbenchPortException Create_eCOMMON_START_FAILED(string message)
         {
-            return Create((ulong)TestbenchPortErrorCodes.eCOMMON_START_FAILED, "Start failed.", message);
+            return Create(ErrorCodes.eCOMMON_START_FAILED, "Start failed.", message);
         }
 
         public static TestbenchPortException Create_eCOMMON_PAUSE_FAILED(string message)
         {
-            return Create((ulong)TestbenchPortErrorCodes.eCOMMON_PAUSE_FAILED, "Pause failed.", message);
+            return Create(ErrorCodes.eCOMMON_PAUSE_FAILED, "Pause failed.", message);
         }
 
         public static TestbenchPortException Create_eCOMMON_STOP_FAILED(string message)
         {
-            return Create((ulong)TestbenchPortErrorCodes.eCOMMON_STOP_FAILED, "Stop failed.", message);
+            return Create(ErrorCodes.eCOMMON_STOP_FAILED, "Stop failed.", message);
         }
 
         private static TestbenchPortException Create(ulong code, string text, string message)

@@ -8,20 +8,13 @@ namespace ASAM.XIL.Implementation.TestbenchFactory.Testbench
 
     public class TestbenchFactory : ITestbenchFactory
     {
-        public TestbenchFactory() : this(string.Empty)
-        {
-        }
-
         /// <summary>
         /// The manifest folder names where testbench implementations are registered; the
         /// stand-in testbench needs none.
         /// </summary>
-        public TestbenchFactory(string manifestFolder)
+        public TestbenchFactory(string manifestFolder = null)
         {
-            ManifestFolder = manifestFolder;
         }
-
-        public string ManifestFolder { get; }
 
         /// <summary>
         /// A new testbench when the stand-in serves the vendor, product and version (names

@@ -60,16 +60,10 @@ namespace ASAM.XIL.Interfaces.Framework.Error
             : base(string.IsNullOrEmpty(vendorCodeDescription) ? codeDescription : codeDescription + " " + vendorCodeDescription, innerException)
         {
             Code = code;
-            CodeDescription = codeDescription;
-            VendorCode = vendorCode;
             VendorCodeDescription = vendorCodeDescription;
         }
 
         public ulong Code { get; }
-
-        public string CodeDescription { get; }
-
-        public ulong VendorCode { get; }
 
         public string VendorCodeDescription { get; }
     }

@@ -3,19 +3,10 @@ using System;
 
 namespace ASAM.XIL.Interfaces.Testbench.Common.Error
 {
-    /// <summary>Codes of the testbench port errors.</summary>
-    public enum TestbenchPortErrorCodes : ulong
-    {
-        eCOMMON_ILLEGAL_STATE = 1001,
-        eCOMMON_START_FAILED = 1002,
-        eCOMMON_STOP_FAILED = 1003,
-        eCOMMON_PAUSE_FAILED = 1004
-    }
-
-    /// <summary>The same codes as numbers, to compare with <see cref="TestbenchPortException.Code"/>.</summary>
+    /// <summary>Codes of the testbench port errors, to compare with <see cref="TestbenchPortException.Code"/>.</summary>
     public static class ErrorCodes
     {
-        public const ulong eCOMMON_ILLEGAL_STATE = (ulong)TestbenchPortErrorCodes.eCOMMON_ILLEGAL_STATE;
+        public const ulong eCOMMON_ILLEGAL_STATE = 1001, eCOMMON_START_FAILED = 1002, eCOMMON_STOP_FAILED = 1003, eCOMMON_PAUSE_FAILED = 1004;
     }
 
     /// <summary>Base of the testbench port exceptions: a standard code with its description and a vendor code with its description.</summary>

@@ -18,11 +18,6 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.ValueContainer
         long Value { get; }
     }
 
-    public interface IUintValue : IBaseValue
-    {
-        ulong Value { get; }
-    }
-
     public interface IBooleanValue : IBaseValue
     {
         bool Value { get; }

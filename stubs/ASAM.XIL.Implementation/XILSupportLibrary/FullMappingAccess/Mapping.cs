@@ -61,22 +61,21 @@ namespace ASAM.XIL.Implementation.XILSupportLibrary.FullMappingAccess
     }
 
     /// <summary>
-    /// Access rights of a framework label; both default to true.
+    /// Access rights of a label (or one of its axes); both default to true.
     /// </summary>
     [XmlType(Namespace = MappingNamespace.Uri)]
-    public class FrameworkMetadata
+    public abstract class AccessMetadata
     {
-        public FrameworkMetadata()
-        {
-            IsReadable = true;
-            IsWritable = true;
-        }
+        [XmlAttribute, DefaultValue(true)]
+        public bool IsReadable { get; set; } = true;
 
         [XmlAttribute, DefaultValue(true)]
-        public bool IsReadable { get; set; }
+        public bool IsWritable { get; set; } = true;
+    }
 
-        [XmlAttribute, DefaultValue(true)]
-        public bool IsWritable { get; set; }
+    [XmlType(Namespace = MappingNamespace.Uri)]
+    public class FrameworkMetadata : AccessMetadata
+    {
     }
 
     [XmlType(AnonymousType = true, Namespace = MappingNamespace.Uri)]
@@ -140,23 +139,9 @@ namespace ASAM.XIL.Implementation.XILSupportLibrary.FullMappingAccess
         public TestbenchMetadata YAxisMetadata { get; set; }
     }
 
-    /// <summary>
-    /// Access rights of a testbench label (or one of its axes); both default to true.
-    /// </summary>
     [XmlType(Namespace = MappingNamespace.Uri)]
-    public class TestbenchMetadata
+    public class TestbenchMetadata : AccessMetadata
     {
-        public TestbenchMetadata()
-        {
-            IsReadable = true;
-            IsWritable = true;
-        }
-
-        [XmlAttribute, DefaultValue(true)]
-        public bool IsReadable { get; set; }
-
-        [XmlAttribute, DefaultValue(true)]
-        public bool IsWritable { get; set; }
     }
 
     [XmlType(AnonymousType = true, Namespace = MappingNamespace.Uri)]

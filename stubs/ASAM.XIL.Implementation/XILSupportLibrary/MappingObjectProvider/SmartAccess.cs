@@ -41,7 +41,6 @@ namespace ASAM.XIL.Implementation.XILSupportLibrary.MappingObjectProvider
 
         public SmartAccess(Mapping mapping)
         {
-            Mapping = mapping;
             foreach (var label in All(mapping.FrameworkLabelList).SelectMany(list => All(list.FrameworkLabel)))
             {
                 _frameworkLabels.TryAdd(label.Id, label);
@@ -69,8 +68,6 @@ namespace ASAM.XIL.Implementation.XILSupportLibrary.MappingObjectProvider
                 _units.TryAdd(unit.Id, new Unit(unit, dimension));
             }
         }
-
-        public Mapping Mapping { get; }
 
         public MappingFrameworkLabelListFrameworkLabel GetFrameworkLabel(string labelName)
         {

@@ -6,59 +6,43 @@ namespace ASAM.XIL.Implementation.XILSupportLibrary.Framework.Variables.Quantiti
     using ASAM.XIL.Interfaces.Framework.Variables.Quantities;
     using ASAM.XIL.Interfaces.Framework.Variables.Quantities.ComplexQuantityData;
 
-    public class FloatFloatCurveData : IFloatFloatCurveData
+    /// <summary>x values and function values, both empty lists at first.</summary>
+    public abstract class CurveData<TX, TFcn>
     {
-        public IList<IFloatQuantity> XValues { get; set; } = new List<IFloatQuantity>();
+        public IList<TX> XValues { get; set; } = new List<TX>();
 
-        public IList<IFloatQuantity> FcnValues { get; set; } = new List<IFloatQuantity>();
+        public IList<TFcn> FcnValues { get; set; } = new List<TFcn>();
     }
 
-    public class FloatIntCurveData : IFloatIntCurveData
+    public class FloatFloatCurveData : CurveData<IFloatQuantity, IFloatQuantity>, IFloatFloatCurveData
     {
-        public IList<IFloatQuantity> XValues { get; set; } = new List<IFloatQuantity>();
-
-        public IList<IIntQuantity> FcnValues { get; set; } = new List<IIntQuantity>();
     }
 
-    public class FloatBoolCurveData : IFloatBoolCurveData
+    public class FloatIntCurveData : CurveData<IFloatQuantity, IIntQuantity>, IFloatIntCurveData
     {
-        public IList<IFloatQuantity> XValues { get; set; } = new List<IFloatQuantity>();
-
-        public IList<IBoolQuantity> FcnValues { get; set; } = new List<IBoolQuantity>();
     }
 
-    public class FloatStringCurveData : IFloatStringCurveData
+    public class FloatBoolCurveData : CurveData<IFloatQuantity, IBoolQuantity>, IFloatBoolCurveData
     {
-        public IList<IFloatQuantity> XValues { get; set; } = new List<IFloatQuantity>();
-
-        public IList<IStringQuantity> FcnValues { get; set; } = new List<IStringQuantity>();
     }
 
-    public class StringFloatCurveData : IStringFloatCurveData
+    public class FloatStringCurveData : CurveData<IFloatQuantity, IStringQuantity>, IFloatStringCurveData
     {
-        public IList<IStringQuantity> XValues { get; set; } = new List<IStringQuantity>();
-
-        public IList<IFloatQuantity> FcnValues { get; set; } = new List<IFloatQuantity>();
     }
 
-    public class StringIntCurveData : IStringIntCurveData
+    public class StringFloatCurveData : CurveData<IStringQuantity, IFloatQuantity>, IStringFloatCurveData
     {
-        public IList<IStringQuantity> XValues { get; set; } = new List<IStringQuantity>();
-
-        public IList<IIntQuantity> FcnValues { get; set; } = new List<IIntQuantity>();
     }
 
-    public class StringBoolCurveData : IStringBoolCurveData
+    public class StringIntCurveData : CurveData<IStringQuantity, IIntQuantity>, IStringIntCurveData
     {
-        public IList<IStringQuantity> XValues { get; set; } = new List<IStringQuantity>();
-
-        public IList<IBoolQuantity> FcnValues { get; set; } = new List<IBoolQuantity>();
     }
 
-    public class StringStringCurveData : IStringStringCurveData
+    public class StringBoolCurveData : CurveData<IStringQuantity, IBoolQuantity>, IStringBoolCurveData
     {
-        public IList<IStringQuantity> XValues { get; set; } = new List<IStringQuantity>();
+    }
 
-        public IList<IStringQuantity> FcnValues { get; set; } = new List<IStringQuantity>();
+    public class StringStringCurveData : CurveData<IStringQuantity, IStringQuantity>, IStringStringCurveData
+    {
     }
 }

@@ -104,8 +104,6 @@ namespace ASAM.XIL.Implementation.XILSupportLibrary.Framework.Variables
                     return floatValue.Value;
                 case IIntValue intValue:
                     return intValue.Value;
-                case IUintValue uintValue:
-                    return uintValue.Value;
                 case IBooleanValue boolValue:
                     return boolValue.Value ? 1.0d : 0.0d;
                 case IStringValue stringValue:

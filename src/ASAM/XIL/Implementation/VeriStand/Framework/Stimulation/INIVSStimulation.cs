@@ -8,7 +8,5 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
     internal interface INIVSStimulation
     {
         IFramework ActiveFramework { get; }
-
-        void StartAllPlayers();
     }
 }

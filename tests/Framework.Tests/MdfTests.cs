@@ -105,8 +105,8 @@ namespace Framework.Tests
             Assert.True(times.Length > 3 && times.Zip(times.Skip(1), (a, b) => b > a).All(rising => rising));
             Assert.Equal(times, speed.XValues.Select(x => x.Value));
             Assert.Equal(times.Length, speed.FcnValues.Count);
-            // Each value written appears, in order (consecutive samples of one value collapse).
-            Assert.Equal(new[] { 1500.0, 2500.0, 3500.0 }, Distinct(distance.FcnValues.Select(v => v.Value)).TakeLast(3));
+            // Each value written appears in its channel's unit, in order (consecutive samples of one value collapse).
+            Assert.Equal(new[] { 1.5, 2.5, 3.5 }, Distinct(distance.FcnValues.Select(v => v.Value)).TakeLast(3));
             Assert.Equal(new[] { 1500.0, 2500.0, 3500.0 }, Distinct(speed.FcnValues.Select(v => v.Value)).TakeLast(3));
             framework.Shutdown(true);
         }
@@ -129,7 +129,8 @@ namespace Framework.Tests
                 Assert.Equal(Unit(memory, name).Name, Unit(result, name).Name);
                 Assert.Equal(expected.XValues.Select(x => x.Value), actual.XValues.Select(x => x.Value));
                 Assert.Equal(expected.FcnValues.Count, actual.FcnValues.Count);
-                Assert.All(expected.FcnValues.Zip(actual.FcnValues), p => Assert.Equal(p.First.Value, p.Second.Value, 1e-3));
+                // The same values, in the testbench's unit in memory and in the variable's unit in the file.
+                Assert.All(expected.FcnValues.Zip(actual.FcnValues), p => Assert.Equal(p.First.Value * p.First.Unit.Factor, p.Second.Value * p.Second.Unit.Factor, 1e-3));
             }
 
             framework.Shutdown(true);

@@ -47,18 +47,22 @@ namespace Framework.Tests
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void SerializedConfigurationLoadsAndInitialises(bool withPaths)
+        [InlineData("full")]
+        [InlineData("relative")]
+        [InlineData(null)]
+        public void SerializedConfigurationLoadsAndInitialises(string paths)
         {
             string folder = Sample.TempFolder();
-            string InFolder(string name) => withPaths ? Path.Combine(folder, name) : null;
+            bool withPaths = paths != null;
+            // Relative paths are relative to the working folder; the files are written at their full paths.
+            string InFolder(string name) => paths == "full" ? Path.Combine(folder, name)
+                : paths == "relative" ? Path.GetRelativePath(Directory.GetCurrentDirectory(), Path.Combine(folder, name)) : null;
             var config = new FrameworkConfigurationFromVeriStandProject(ProjectPath, InFolder("Framework.xml"),
                 InFolder("Mapping.xml"), InFolder("MAPort.xml"), InFolder("EESPort.xml"));
             config.Serialize();
             // Without paths every file is a temporary file of its own.
             string mappingPath = Assert.Single(config.MappingFileNames).Path;
-            Assert.Equal(withPaths ? InFolder("Mapping.xml") : mappingPath, mappingPath);
+            Assert.Equal(withPaths ? Path.Combine(folder, "Mapping.xml") : mappingPath, mappingPath);
             Assert.NotEqual(mappingPath, config.ConfigFileName);
             Assert.NotEqual(config.GetPortDef("MA Port").PortConfigurationFile, config.ConfigFileName);
 

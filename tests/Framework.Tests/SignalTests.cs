@@ -59,6 +59,8 @@ namespace Framework.Tests
         {
             var f = fw.SignalFactory;
             var set = f.CreateSignalDescriptionSet();
+            Assert.Empty(set.ConfigurationSettings);
+            Assert.Empty(set.ConfigurationSignalSettings);
             IFWSignalDescription a = f.CreateSegmentSignalDescriptionByName("A"), b = f.CreateSegmentSignalDescriptionByName("B");
             set.Add(b);
             set.Insert(a, 0);
@@ -108,11 +110,18 @@ namespace Framework.Tests
                 all.Add(f.CreateSawSegmentBySymbols(C(1), C(0), C(3), C(0.4), C(1), C(-1), null));
                 all.Add(f.CreateExpSegmentBySymbols(C(1), C(0), C(1), null, C(0.2)));
                 all.Add(f.CreateNoiseSegmentBySymbols(C(1), C(0), C(0.1), C(42), null));
-                all.Add(f.CreateDataFileSegmentByParameters("d.tdms", "t", "v", "cs", "cp", "g", "gs", "gp", C(3), FWInterpolationTypes.Linear, C(0.5), null));
-                all.Add(f.CreateOperationSegmentBySignalSegmentsAndOperationTypes(f.CreateIdleSegmentByDuration(C(1), null), f.CreateRampSegmentBySymbols(C(1), C(0), C(1)), FWOperationTypes.Add));
+                foreach (var interpolation in new[] { FWInterpolationTypes.Linear, FWInterpolationTypes.Zoh, FWInterpolationTypes.eNearest, FWInterpolationTypes.Cubic })
+                {
+                    all.Add(f.CreateDataFileSegmentByParameters("d.tdms", "t", "v", "cs", "cp", "g", "gs", "gp", C(3), interpolation, C(0.5), null));
+                }
+                foreach (var operation in new[] { FWOperationTypes.Add, FWOperationTypes.eSUB, FWOperationTypes.Multiply })
+                {
+                    all.Add(f.CreateOperationSegmentBySignalSegmentsAndOperationTypes(f.CreateIdleSegmentByDuration(C(1), null), f.CreateRampSegmentBySymbols(C(1), C(0), C(1)), operation));
+                }
                 var loop = f.CreateLoopSegmentByLoopCount(3);
                 loop.Add(f.CreateConstSegmentBySymbols(C(0.1), null, C(7)));
-                loop.Add(f.CreateLoopSegmentByLoopCount(2));
+                // A new loop runs once.
+                loop.Add(f.CreateLoopSegment());
                 all.Add(loop);
                 foreach (var segment in all)
                 {
@@ -124,6 +133,8 @@ namespace Framework.Tests
                 set.Add(all);
                 set.Add(ramp);
                 set.Add(f.CreateOperationSignalDescriptionBySignalDescriptionAndOperationTypes("Sum", ramp, all, FWOperationTypes.Add));
+                set.Add(f.CreateOperationSignalDescriptionBySignalDescriptionAndOperationTypes("Difference", ramp, all, FWOperationTypes.eSUB));
+                set.Add(f.CreateOperationSignalDescriptionBySignalDescriptionAndOperationTypes("Product", ramp, all, FWOperationTypes.Multiply));
 
                 string file = Path.Combine(Sample.TempFolder(), stz ? "set.stz" : "set.sti");
                 set.Save(stz ? f.CreateSignalDescriptionSetSTZWriterByFileName(file) : f.CreateSignalDescriptionSetSTIWriterByFileName(file));

@@ -191,14 +191,14 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         }
 
         /// <summary>
-        /// Return the file path if not null or empty otherwise a new unique file path.
+        /// Return the full path of the file path if not null or empty otherwise a new unique file path.
         /// </summary>
         /// <param name="filePath">file path</param>
         /// <returns>file path not null or empty</returns>
         private static String GetFilePath(String filePath)
         {
             if (!String.IsNullOrEmpty(filePath))
-                return filePath;
+                return Path.GetFullPath(filePath);
 
             // Path.GetTempFileName creates an empty zero-byte file on disk and returns its path.
             // Serialize later overwrites that file.

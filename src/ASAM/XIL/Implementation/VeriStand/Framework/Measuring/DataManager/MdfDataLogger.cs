@@ -162,6 +162,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                             // Variables that appear after startup have no channel and are dropped.
                             if (usiDataChannels.TryGetValue(variableName, out UsiChannel dataChan))
                             {
+                                // Values are written in the channel's unit, converted from each quantity's own unit.
+                                IUnit chanUnit = RecorderResult.GetVariableUnit(taskName, acquisitionConfigurationName, variableName);
                                 switch (recorderResult.GetSignalByAbstractIdentifier(acquisitionConfigurationName, dataChan.Name))
                                 {
                                     // Float signals append doubles to both the time channel and
@@ -181,7 +183,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
 
                                             // store y values (FcnValues) for each variable
                                             dataChan.AppendDoubleData(
-                                                iFloatFloatCurveData.FcnValues.Select(item => item.Value).ToArray());
+                                                iFloatFloatCurveData.FcnValues.Select(item => ToUnit(item.Value, item.Unit, chanUnit)).ToArray());
                                         }
                                         break;
                                     // Int signals keep float time values but write their y values
@@ -201,7 +203,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
 
                                             // store y values (FcnValues) for each variable
                                             dataChan.AppendLongData(
-                                                iFloatIntCurveData.FcnValues.Select(item => item.Value).ToArray());
+                                                iFloatIntCurveData.FcnValues.Select(item => (long)Math.Round(ToUnit(item.Value, item.Unit, chanUnit))).ToArray());
                                         }
                                         break;
                                     // String signals keep float time values but write their y
@@ -258,6 +260,14 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                 usiFile.Close();
             }
             usiFile.Dispose();
+        }
+
+        /// <summary>
+        /// Converts a value from one unit into another through SI (SI value = value * Factor + Offset).
+        /// </summary>
+        private static double ToUnit(double value, IUnit from, IUnit to)
+        {
+            return (value * from.Factor + from.Offset - to.Offset) / to.Factor;
         }
 
         /// <summary>

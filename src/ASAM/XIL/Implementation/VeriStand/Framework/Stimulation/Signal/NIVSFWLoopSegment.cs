@@ -132,11 +132,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
         #region Private Fields
 
         private List<IFWSignalSegment> items = new List<IFWSignalSegment>();
-        /// <summary>
-        /// Starts at 0, which the setter would refuse, so a new loop has an out-of-range count
-        /// until LoopCount is set.
-        /// </summary>
-        private ulong loopCount = 0;
+        private ulong loopCount = 1;
 
         #endregion
     }

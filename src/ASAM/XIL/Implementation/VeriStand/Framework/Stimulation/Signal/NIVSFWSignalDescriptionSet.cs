@@ -20,15 +20,14 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
     internal class NIVSFWSignalDescriptionSet : IFWSignalDescriptionSet
     {
         private List<IFWSignalDescription> items = new List<IFWSignalDescription>();
-        private IDictionary<string, string> configurationSettings;
-        private IDictionary<string, string> configurationSignalSettings;
+        private IDictionary<string, string> configurationSettings = new Dictionary<string, string>();
+        private IDictionary<string, string> configurationSignalSettings = new Dictionary<string, string>();
 
         public string Comment { get; set; }
 
         public IDictionary<string, string> ConfigurationSettings
         {
-            // Returns a copy, so callers editing the result do not change the stored settings;
-            // throws if the settings were never assigned.
+            // Returns a copy, so callers editing the result do not change the stored settings.
             get { return new Dictionary<string, string>(configurationSettings); }
             // Stores a copy of the given dictionary, so later changes by the caller are not seen
             // here.

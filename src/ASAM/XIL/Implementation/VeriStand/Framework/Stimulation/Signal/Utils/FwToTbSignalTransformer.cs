@@ -221,8 +221,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
 
             OperationTypes operation;
 
-            // Only addition and subtraction exist on the testbench side; any other framework
-            // operation throws rather than being mapped to a default.
+            // Any other framework operation throws rather than being mapped to a default.
             switch (fwOperationSignalDescription.Operation)
             {
                 case FWOperationTypes.eADD:
@@ -230,6 +229,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                     break;
                 case FWOperationTypes.eSUB:
                     operation = OperationTypes.eSUB;
+                    break;
+                case FWOperationTypes.Multiply:
+                    operation = OperationTypes.Multiply;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -557,6 +559,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                 case FWOperationTypes.eSUB:
                     operation = OperationTypes.eSUB;
                     break;
+                case FWOperationTypes.Multiply:
+                    operation = OperationTypes.Multiply;
+                    break;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
@@ -603,6 +608,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                     break;
                 case FWInterpolationTypes.eNearest:
                     interpolation = InterpolationTypes.eNearest;
+                    break;
+                case FWInterpolationTypes.Cubic:
+                    interpolation = InterpolationTypes.Cubic;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

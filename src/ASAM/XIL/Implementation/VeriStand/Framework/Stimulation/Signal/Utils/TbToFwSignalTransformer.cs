@@ -156,9 +156,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                 case OperationTypes.Multiply:
                     operationType = FWOperationTypes.Multiply;
                     break;
+                case OperationTypes.eSUB:
+                    operationType = FWOperationTypes.eSUB;
+                    break;
                 default:
-                    // Only Add and Multiply exist on the framework side; any other operation
-                    // aborts the conversion.
+                    // Any other operation aborts the conversion.
                     throw new ArgumentOutOfRangeException();
             }
 
@@ -429,6 +431,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                 case OperationTypes.Multiply:
                     operationType = FWOperationTypes.Multiply;
                     break;
+                case OperationTypes.eSUB:
+                    operationType = FWOperationTypes.eSUB;
+                    break;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
@@ -455,8 +460,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
             var fwDuration = TbToFwConstSymbol(tbDataFileSegment.Duration);
             var fwStart = TbToFwConstSymbol(tbDataFileSegment.Start);
 
-            // Interpolation is limited to cubic, linear and zero-order hold; any other value
-            // throws.
+            // Any other interpolation value throws.
             FWInterpolationTypes interpolationType;
             switch (tbDataFileSegment.Interpolation)
             {
@@ -468,6 +472,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                     break;
                 case InterpolationTypes.Zoh:
                     interpolationType = FWInterpolationTypes.Zoh;
+                    break;
+                case InterpolationTypes.eNearest:
+                    interpolationType = FWInterpolationTypes.eNearest;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

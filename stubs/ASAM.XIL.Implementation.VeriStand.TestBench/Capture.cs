@@ -1,4 +1,5 @@
-// Stand-in for the testbench device's capturing: captures sampling a port's variables on a clock, their results, writers and the watcher factory.
+// Stand-in for the testbench device's capturing: captures sampling a port's variables on a clock, gated by their start and stop
+// triggers (Retriggering unused), their results, writers and the watcher factory.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -79,8 +80,11 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
     /// Samples the current values of its variables on its port: once at Start, every
     /// <see cref="ClockMilliseconds"/> ms and once at Stop; time is in seconds from Start, each
     /// value vector carries its channel's unit. Of these samples every Downsampling-th is kept. A
-    /// duration stop trigger ends sampling after its duration plus the stop delay; a start trigger
-    /// and a condition stop trigger are not evaluated, so sampling starts at Start and runs until Stop.
+    /// condition start trigger is evaluated on each sample (with NCalc, over the port's current
+    /// values of the labels its Variables name): no sample is kept before it holds plus the start
+    /// delay. A stop trigger ends sampling after its duration, or once its condition (evaluated from
+    /// the start trigger on) holds, plus the stop delay. A condition that cannot be evaluated ends
+    /// sampling. Retriggering is kept but unused: the capture triggers once.
     /// </summary>
     public class Capture : ICapture
     {
@@ -102,6 +106,10 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
         private IBaseValue[] kinds = new IBaseValue[0];
         private string[] units = new string[0];
         private IList<string> variables = new List<string>();
+        private ELNELIOConditionWatcher startTrigger;
+        private double startDelay;
+        private double? startAt;
+        private double stopAt;
         private ulong downsampling = 1;
         private long retriggering;
         private ulong sampleCount;
@@ -148,7 +156,11 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
 
         public void SetStartTriggerCondition(IWatcher watcher, double delay)
         {
-            Configure(() => { });
+            Configure(() =>
+            {
+                startTrigger = watcher as ELNELIOConditionWatcher;
+                startDelay = delay;
+            });
         }
 
         public void SetStopTriggerCondition(IWatcher watcher, double delay)
@@ -183,6 +195,8 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
                 columns = variables.Select(_ => new List<IBaseValue>()).ToArray();
                 sampleCount = 0;
                 fetched = 0;
+                startAt = startTrigger == null ? 0.0 : (double?)null;
+                stopAt = double.PositiveInfinity;
                 finished.Reset();
                 clock = Stopwatch.StartNew();
                 state = CaptureState.Running;
@@ -257,24 +271,32 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
         private void Sample()
         {
             double time = clock.Elapsed.TotalSeconds;
-            if (StopTrigger is IDurationWatcher duration && time > duration.Duration + StopDelay)
+            if (StopTrigger is IDurationWatcher duration && time > duration.Duration + StopDelay || time > stopAt)
             {
                 Finish();
-                return;
-            }
-            if (sampleCount++ % downsampling != 0)
-            {
                 return;
             }
             IBaseValue[] values;
             try
             {
+                if (startAt == null && Holds(startTrigger))
+                {
+                    startAt = time + startDelay;
+                }
+                if (startAt != null && double.IsPositiveInfinity(stopAt) && StopTrigger is ELNELIOConditionWatcher stop && Holds(stop))
+                {
+                    stopAt = time + StopDelay;
+                }
                 values = variables.Select(port.ReadValue).ToArray();
             }
             catch (Exception)
             {
-                // The port went away (disconnected or disposed): sampling ends.
+                // The port went away (disconnected or disposed) or a condition cannot be evaluated: sampling ends.
                 Finish();
+                return;
+            }
+            if (!(time >= startAt) || sampleCount++ % downsampling != 0)
+            {
                 return;
             }
             times.Add(time);
@@ -282,6 +304,17 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.Capturing
             {
                 columns[i].Add(values[i]);
             }
+        }
+
+        /// <summary>Whether the condition holds over the port's current values of the labels it names.</summary>
+        private bool Holds(ELNELIOConditionWatcher watcher)
+        {
+            var expression = new NCalc.Expression(watcher.Condition);
+            foreach (var variable in watcher.Variables)
+            {
+                expression.Parameters[variable.Key] = Values.ToDouble(port.ReadValue(variable.Value));
+            }
+            return Convert.ToBoolean(expression.Evaluate());
         }
 
         private void Finish()

@@ -1,7 +1,12 @@
-// Stand-in for the testbench device's signal generator: a state machine over a description set and its assignments (it plays no values).
+// Stand-in for the testbench device's signal generator: a state machine over a description set and its assignments that plays
+// each assigned description's value onto its variable while running.
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
+using ASAM.XIL.Implementation.VeriStand.Testbench.Common.Signal;
+using ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer;
 using ASAM.XIL.Interfaces.Testbench.Common.Signal;
 using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
 using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator.Enum;
@@ -13,10 +18,17 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.SignalGenerator
     /// DestroyOnTarget returns to STOPPED from any state. Other transitions throw the testbench
     /// exception with the illegal-state code. ElapsedTime counts the seconds spent running since
     /// the last load. A generator without a binding (a container for files) cannot be loaded.
+    /// While RUNNING, every <see cref="ClockMilliseconds"/> ms each assigned variable on the bound
+    /// port takes its description's value at ElapsedTime, written as a float value as deployed (no
+    /// unit conversion). Values hold while PAUSED and the last value stays after Stop; a variable
+    /// whose description cannot be sampled here keeps its value.
     /// </summary>
     public class ELNELIOSignalGenerator : ISignalGenerator
     {
+        public const int ClockMilliseconds = 10;
+
         private readonly object sync = new object();
+        private Thread player;
         private readonly Stopwatch running = new Stopwatch();
         private IDictionary<string, string> assignments = new Dictionary<string, string>();
         private ISignalDescriptionSet signalDescriptionSet;
@@ -121,12 +133,58 @@ namespace ASAM.XIL.Implementation.VeriStand.TestBench.Common.SignalGenerator
                 if (to == SignalGeneratorState.RUNNING)
                 {
                     running.Start();
+                    Play();
+                    if (player == null)
+                    {
+                        // Its own clock thread, as the capture has; it ends when the generator stops.
+                        player = new Thread(PlayOnClock) { IsBackground = true };
+                        player.Start();
+                    }
                 }
                 else
                 {
                     running.Stop();
                 }
                 State = to;
+            }
+        }
+
+        /// <summary>Plays every ClockMilliseconds ms until the generator stops.</summary>
+        private void PlayOnClock()
+        {
+            while (true)
+            {
+                Thread.Sleep(ClockMilliseconds);
+                lock (sync)
+                {
+                    if (State == SignalGeneratorState.STOPPED)
+                    {
+                        player = null;
+                        return;
+                    }
+                    if (State == SignalGeneratorState.RUNNING)
+                    {
+                        Play();
+                    }
+                }
+            }
+        }
+
+        /// <summary>Writes each assigned description's value at the elapsed time to its variable.</summary>
+        private void Play()
+        {
+            double time = running.Elapsed.TotalSeconds;
+            foreach (var assignment in assignments)
+            {
+                var description = signalDescriptionSet?.FirstOrDefault(d => d?.Name == assignment.Key) as ELNELIOSignalDescription;
+                try
+                {
+                    BindingManager.Port.WriteValue(assignment.Value, new FloatValue(description.ValueAt(time)));
+                }
+                catch (Exception)
+                {
+                    // It cannot be sampled here, or the port went away: the variable keeps its value.
+                }
             }
         }
 

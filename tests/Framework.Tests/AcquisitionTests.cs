@@ -26,8 +26,9 @@ namespace Framework.Tests
             var configuration = Configure(framework, speed, distance);
             configuration.Downsampling = 2;
             configuration.Retriggering = -1;
+            // The start condition holds at once; the stop condition never does.
             configuration.StartWatcher = framework.WatcherFactory.CreateConditionWatcher("EngineSpeed >= 0");
-            configuration.StartDelay = 0.01;
+            configuration.StartDelay = 0;
             configuration.StopWatcher = framework.WatcherFactory.CreateConditionWatcher("Distance < 0");
             configuration.StopDelay = 0.01;
             double before = UnixNow();
@@ -63,6 +64,26 @@ namespace Framework.Tests
             Assert.Equal("m", distances.FcnValues.Last().Unit.Name);
             Code(9009, () => result.GetVariableByAbstractIdentifier("Config", "Gear"));
             Code(9010, () => result.GetVariablesByAcquisitionConfigurationName("Other"));
+        });
+
+        [Fact]
+        public void StartAndStopConditionsBoundTheRecordedSamples() => With(Sample.InitFramework(), framework =>
+        {
+            var speed = Float(framework, "EngineSpeed");
+            var configuration = Configure(framework, speed, Float(framework, "Distance"));
+            configuration.StartWatcher = framework.WatcherFactory.CreateConditionWatcher("EngineSpeed > 1000");
+            configuration.StopWatcher = framework.WatcherFactory.CreateConditionWatcher("EngineSpeed > 3000");
+            Write(framework, speed, 500, "rpm");
+            framework.Acquisition.Start();
+            foreach (double value in new[] { 1500, 3500, 2000 })
+            {
+                Thread.Sleep(300);
+                Write(framework, speed, value, "rpm");
+            }
+            Thread.Sleep(300);
+            framework.Acquisition.Stop();
+
+            Assert.Equal(new[] { 1500.0, 3500 }, Runs(Signal(framework.Acquisition.AcquisitionRecorder.RecorderResult, "EngineSpeed").FcnValues.Select(q => q.Value)));
         });
 
         [Theory]

@@ -101,6 +101,39 @@ namespace Framework.Tests
             framework.Shutdown(false);
         }
 
+        [Fact]
+        public void RunningPlayerPlaysItsDescriptionOnTheVariable()
+        {
+            IFramework framework = Sample.InitFramework();
+            var signals = framework.SignalFactory;
+            var symbols = framework.SymbolFactory;
+            var speed = (IFloatVariable)framework.CreateVariable("EngineSpeed");
+            var ramp = signals.CreateSegmentSignalDescriptionByName("Speed");
+            ramp.Add(signals.CreateRampSegmentBySymbols(symbols.CreateConstSymbolByValue(1), symbols.CreateConstSymbolByValue(0), symbols.CreateConstSymbolByValue(3000)));
+            ramp.Add(signals.CreateConstSegmentBySymbols(symbols.CreateConstSymbolByValue(10), null, symbols.CreateConstSymbolByValue(3000)));
+            var set = signals.CreateSignalDescriptionSet();
+            set.Add(ramp);
+            IPlayer player = framework.Stimulation.AddNewPlayer();
+            player.SignalDescriptionSet = set;
+            player.Assignments = new Dictionary<IScalarVariable, IFWSignalDescription> { { speed, ramp } };
+            framework.Stimulation.Start();
+            player.Start();
+
+            Thread.Sleep(500);
+            double halfway = speed.Read().Value;
+            Assert.True(halfway > 0 && halfway < 3000, $"read {halfway}");
+            player.Pause();
+            double paused = speed.Read().Value;
+            Thread.Sleep(200);
+            Assert.Equal(paused, speed.Read().Value);
+            player.Start();
+            Thread.Sleep(1500);
+            Assert.Equal(3000.0, speed.Read().Value);
+            player.Stop();
+            Assert.Equal(3000.0, speed.Read().Value);
+            framework.Shutdown(true);
+        }
+
         [Theory]
         [InlineData("sti")]
         [InlineData("stz")]

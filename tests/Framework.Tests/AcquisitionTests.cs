@@ -135,7 +135,10 @@ namespace Framework.Tests
             configuration = Configure(framework, Float(framework, "EngineSpeed"));
             acquisition.Start();
             Code(9015, () => acquisition.Configurations = new[] { configuration });
+            var signal = configuration.Variables[0].Signal;
             Code(9015, acquisition.Start);
+            // The running acquisition keeps its variables' signals.
+            Assert.Same(signal, configuration.Variables[0].Signal);
             acquisition.Stop();
             Code(9015, acquisition.Stop);
         });

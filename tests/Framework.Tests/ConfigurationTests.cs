@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using ASAM.XIL.Implementation.VeriStand.TestBench.Ports;
 using ASAM.XIL.Interfaces.Framework;
@@ -48,6 +49,25 @@ namespace Framework.Tests
             Assert.Empty(framework.Ports);
             Assert.Null(framework.Configuration);
             Assert.Equal(12006UL, Assert.ThrowsAny<FrameworkException>(() => framework.GetPort("MAPort")).Code);
+        }
+
+        /// <summary>
+        /// A host's own configuration over a loaded one is copied at Init: its relative mapping
+        /// path is taken from the configuration file's folder, not the working folder.
+        /// </summary>
+        [Fact]
+        public void InitCopiesAHostConfigurationWithItsRelativeMappingPath()
+        {
+            IFramework framework = new FrameworkImpl();
+            var config = new HostConfig(framework.LoadConfiguration(Sample.ConfigPath));
+            Assert.Equal("Mapping.xml", config.MappingFileNames[0].Path);
+            Assert.NotEqual(Sample.Folder, Directory.GetCurrentDirectory());
+
+            framework.Init(config);
+
+            Assert.NotSame(config, framework.Configuration);
+            Assert.NotNull(framework.CreateVariable("Distance"));
+            framework.Shutdown(false);
         }
 
         [Fact]
@@ -102,9 +122,9 @@ namespace Framework.Tests
         }
 
         /// <summary>
-        /// A disposed MA port fails to disconnect. It shuts down first (ShutdownOrder 2 before 1):
-        /// without force the failure ends the shutdown before the ECUM port, with force it is
-        /// swallowed and the ECUM port is disconnected.
+        /// A disposed MA port fails to disconnect. It shuts down first (ShutdownOrder 2 before 1),
+        /// and the ECUM port is disconnected after it all the same: without force the failure is
+        /// then thrown, with force it is swallowed.
         /// </summary>
         [Theory]
         [InlineData(false)]
@@ -118,13 +138,12 @@ namespace Framework.Tests
             if (force)
             {
                 framework.Shutdown(true);
-                Assert.Equal(ECUMPortState.Disconnected, ecum.State);
             }
             else
             {
                 Assert.Equal(12003UL, Assert.ThrowsAny<FrameworkException>(() => framework.Shutdown(false)).Code);
-                Assert.Equal(ECUMPortState.Stopped, ecum.State);
             }
+            Assert.Equal(ECUMPortState.Disconnected, ecum.State);
             Assert.Empty(framework.Ports);
         }
 
@@ -151,6 +170,27 @@ namespace Framework.Tests
                 File.WriteAllText(path, text.Replace(from, to));
             }
             return Path.Combine(folder, "FrameworkConfiguration.xml");
+        }
+
+        /// <summary>
+        /// A host's own configuration, handing on to one it loaded.
+        /// </summary>
+        private class HostConfig : IFrameworkConfig
+        {
+            private readonly IFrameworkConfig loaded;
+
+            public HostConfig(IFrameworkConfig loaded)
+            {
+                this.loaded = loaded;
+            }
+
+            public string ConfigFileName => loaded.ConfigFileName;
+
+            public IList<IMappingFileInfo> MappingFileNames => loaded.MappingFileNames;
+
+            public IList<IPortDef> PortDefs => loaded.PortDefs;
+
+            public IPortDef GetPortDef(string portName) => loaded.GetPortDef(portName);
         }
     }
 }

@@ -108,6 +108,12 @@ namespace Framework.Tests
             // Each value written appears in its channel's unit, in order (consecutive samples of one value collapse).
             Assert.Equal(new[] { 1.5, 2.5, 3.5 }, Distinct(distance.FcnValues.Select(v => v.Value)).TakeLast(3));
             Assert.Equal(new[] { 1500.0, 2500.0, 3500.0 }, Distinct(speed.FcnValues.Select(v => v.Value)).TakeLast(3));
+
+            // Units that the header comment gives no description read back all the same.
+            const string desc = "&lt;DESC xml:lang=\"en\"&gt;ISABSOLUTE=TRUE&lt;/DESC&gt;";
+            Assert.Contains(desc, File.ReadAllText(file));
+            File.WriteAllText(file, File.ReadAllText(file).Replace(desc, ""));
+            Assert.Equal(1000.0, Unit(Read(acq, file), "Distance").Factor);
             framework.Shutdown(true);
         }
 

@@ -9,7 +9,10 @@ using ASAM.XIL.Interfaces.Framework.Stimulation;
 using ASAM.XIL.Interfaces.Framework.Stimulation.Enum;
 using ASAM.XIL.Interfaces.Framework.Stimulation.Signal;
 using ASAM.XIL.Interfaces.Framework.Variables;
+using ASAM.XIL.Implementation.VeriStand.TestBench.Common.ValueContainer;
 using ASAM.XIL.Interfaces.Testbench.Common.Error;
+using ASAM.XIL.Interfaces.Testbench.Common.ValueContainer;
+using ASAM.XIL.Interfaces.Testbench.MAPort;
 using Xunit;
 
 namespace Framework.Tests
@@ -132,6 +135,66 @@ namespace Framework.Tests
             player.Stop();
             Assert.Equal(3000.0, speed.Read().Value);
             framework.Shutdown(true);
+        }
+
+        /// <summary>
+        /// After ClearConfiguration, what is added through the getters plays at the next start.
+        /// </summary>
+        [Fact]
+        public void ClearedPlayerPlaysWhatIsAddedAfterwards()
+        {
+            IFramework framework = Sample.InitFramework();
+            IStimulation stim = framework.Stimulation;
+            IPlayer player = Configure(framework, stim.AddNewPlayer());
+            stim.Start();
+            player.Start();
+            player.Stop();
+            var set = player.SignalDescriptionSet;
+            var assignments = player.Assignments.ToList();
+
+            player.ClearConfiguration();
+            player.SignalDescriptionSet = set;
+            assignments.ForEach(player.Assignments.Add);
+            player.Start();
+
+            Grown(player, 0);
+            stim.Stop();
+            framework.Shutdown(false);
+        }
+
+        /// <summary>
+        /// A player over two MA ports, its own framework's and another's, whose second generator
+        /// fails to load once that port lost its variables: the first, already started, is
+        /// stopped again and keeps off its variable.
+        /// </summary>
+        [Fact]
+        public void FailedStartLeavesNoGeneratorRunning()
+        {
+            IFramework framework = Sample.InitFramework();
+            IFramework other = Sample.InitFramework();
+            IStimulation stim = framework.Stimulation;
+            IPlayer player = Configure(framework, stim.AddNewPlayer());
+            var speed = player.Assignments.Keys.First();
+            player.Assignments = new Dictionary<IScalarVariable, IFWSignalDescription>
+            {
+                { speed, player.Assignments[speed] },
+                { (IScalarVariable)other.CreateVariable("Distance"), player.SignalDescriptionSet.GetByName("Way") },
+            };
+            stim.Start();
+            player.Start();
+            player.Stop();
+            ((IMAPort)other.GetPort("MAPort")).Disconnect();
+
+            Assert.Equal(StartFailed, Code(player.Start));
+
+            Assert.Equal(StimulationState.STATE_STOPPED, player.State);
+            var port = (IMAPort)framework.GetPort("MAPort");
+            port.Write("EngineSpeed", new ValueFactory().CreateFloatValue(-1));
+            Thread.Sleep(100);
+            Assert.Equal(-1, ((IFloatValue)port.Read("EngineSpeed")).Value);
+            stim.Stop();
+            framework.Shutdown(false);
+            other.Shutdown(true);
         }
 
         [Theory]

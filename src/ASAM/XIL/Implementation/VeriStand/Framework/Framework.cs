@@ -30,6 +30,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using XILSupportLibrary = ASAM.XIL.Implementation.XILSupportLibrary;
 
 namespace ASAM.XIL.Implementation.VeriStand.Framework
@@ -422,7 +423,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework
 		/// Any existing configuration is torn down first, with force, so failures from old ports
 		/// never block the new initialization. _ports and the config are assigned only after every
 		/// new port has connected. If a connect fails, the framework stays unconfigured and the
-		/// ports already connected in this call are not stored.
+		/// ports already connected in this call are disconnected again.
 		/// </summary>
 		private void InitCore(IFrameworkConfig configuration)
 		{
@@ -472,47 +473,68 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework
 
 			// Ports are connected strictly in the sorted init order. Each one gets its own
 			// vendor-specific testbench, created from its port definition.
-			foreach (IPortDef portDef in sortedPortDefs)
+			List<ELNELIOPortConnector> connectedPorts = new List<ELNELIOPortConnector>();
+			try
 			{
-				ITestbench testbench = testbenchFactory.CreateVendorSpecificTestbench(
-					portDef.VendorName, portDef.ProductName, portDef.ProductVersion);
-
-				ELNELIOPortConnector portConnector;
-				switch (portDef.PortType)
+				foreach (IPortDef portDef in sortedPortDefs)
 				{
-					case PortType.DiagnosisPort:
-						portConnector = new DiagPortConnector(testbench);
-						portConnector.Connect(portDef);
-						break;
-					case PortType.ECUCommunicationPort:
-						portConnector = new ECUCPortConnector(testbench);
-						portConnector.Connect(portDef);
-						break;
-					case PortType.ECUMeasurementCalibrationPort:
-						portConnector = new ECUMPortConnector(testbench);
-						portConnector.Connect(portDef);
-						break;
-					case PortType.EESPort:
-						portConnector = new EESPortConnector(testbench);
-						portConnector.Connect(portDef);
-						break;
-					case PortType.MeasurementAndAcquisition:
-						portConnector = new MAPortConnector(testbench);
-						portConnector.Connect(portDef);
-						break;
-					case PortType.NetworkPort:
-						portConnector = new NetworkPortConnector(testbench);
-						portConnector.Connect(portDef);
-						break;
-					default:
-						//This else block is never executed, because of validating the configuration file.
-						throw new NationalInstruments.VeriStand.UnexpectedErrorException();
-				}
+					ITestbench testbench = testbenchFactory.CreateVendorSpecificTestbench(
+						portDef.VendorName, portDef.ProductName, portDef.ProductVersion);
 
-				// Dictionary.Add throws on a duplicate PortInstanceName. That exception reaches
-				// Init and is wrapped as an init failure after the earlier ports were already
-				// connected.
-				ports.Add(portDef.PortInstanceName, portConnector);
+					ELNELIOPortConnector portConnector;
+					switch (portDef.PortType)
+					{
+						case PortType.DiagnosisPort:
+							portConnector = new DiagPortConnector(testbench);
+							portConnector.Connect(portDef);
+							break;
+						case PortType.ECUCommunicationPort:
+							portConnector = new ECUCPortConnector(testbench);
+							portConnector.Connect(portDef);
+							break;
+						case PortType.ECUMeasurementCalibrationPort:
+							portConnector = new ECUMPortConnector(testbench);
+							portConnector.Connect(portDef);
+							break;
+						case PortType.EESPort:
+							portConnector = new EESPortConnector(testbench);
+							portConnector.Connect(portDef);
+							break;
+						case PortType.MeasurementAndAcquisition:
+							portConnector = new MAPortConnector(testbench);
+							portConnector.Connect(portDef);
+							break;
+						case PortType.NetworkPort:
+							portConnector = new NetworkPortConnector(testbench);
+							portConnector.Connect(portDef);
+							break;
+						default:
+							//This else block is never executed, because of validating the configuration file.
+							throw new NationalInstruments.VeriStand.UnexpectedErrorException();
+					}
+
+					connectedPorts.Add(portConnector);
+					// Dictionary.Add throws on a duplicate PortInstanceName. That exception reaches
+					// Init and is wrapped as an init failure.
+					ports.Add(portDef.PortInstanceName, portConnector);
+				}
+			}
+			catch (Exception)
+			{
+				// The ports already connected in this call are disconnected again, so none is left
+				// connected where no later shutdown can reach it.
+				foreach (ELNELIOPortConnector connectedPort in connectedPorts)
+				{
+					try
+					{
+						connectedPort.Disconnect();
+					}
+					catch (Exception)
+					{
+						// The failure that ended the initialization is the one reported.
+					}
+				}
+				throw;
 			}
 
 			_ports = ports;
@@ -576,11 +598,12 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework
 				}
 			}
 
+			Exception firstError = null;
 			foreach (IPortDef prevPortDef in sortedPrevPortDefs)
 			{
-				// With force, every port is attempted and its failures are swallowed. Without
-				// force, the first failing Disconnect aborts the loop and the remaining ports of
-				// the previous configuration are never disconnected.
+				// Every port is attempted. With force, its failures are swallowed. Without force,
+				// the first failing Disconnect is thrown once the remaining ports of the previous
+				// configuration were disconnected.
 				if (force)
 				{
 					try
@@ -595,9 +618,21 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework
 				}
 				else
 				{
-					//Disconnect and release the port object
-					previousPorts[prevPortDef.PortInstanceName].Disconnect();
+					try
+					{
+						//Disconnect and release the port object
+						previousPorts[prevPortDef.PortInstanceName].Disconnect();
+					}
+					catch (Exception exception)
+					{
+						firstError = firstError ?? exception;
+					}
 				}
+			}
+
+			if (firstError != null)
+			{
+				ExceptionDispatchInfo.Capture(firstError).Throw();
 			}
 		}
 

@@ -37,10 +37,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         /// </summary>
         internal ELNELIOFrameworkConfig(IFrameworkConfig frameworkConfig)
         {
-            // Paths are used as stored in the source configuration; no relative path resolution
-            // happens here.
-            var mapping = ConfigurationUtilities.CreateMappingObjectFromXMLFiles(new List<string>(frameworkConfig.MappingFileNames
-                .Select(x => x.Path)));
+            // Relative paths are resolved against the source configuration's file, as when it was
+            // loaded; a configuration without a file keeps its paths as stored.
+            var mappingFilePaths = frameworkConfig.MappingFileNames.Select(x => x.Path);
+            var mapping = ConfigurationUtilities.CreateMappingObjectFromXMLFiles(new List<string>(string.IsNullOrEmpty(frameworkConfig.ConfigFileName)
+                ? mappingFilePaths : GetAbsoluteFilePaths(frameworkConfig.ConfigFileName, mappingFilePaths)));
             ConfigurationUtilities.ValidateMappingWithRules(mapping);
 
             var mappingObjects = XMLMappingSource.GetSmartAccessFromMappingSource(mapping);

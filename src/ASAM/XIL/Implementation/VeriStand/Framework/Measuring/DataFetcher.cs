@@ -142,10 +142,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
             }
             catch (Exception ex)
             {
-                // A failure also signals stopped, so Stop does not time out; the exception is kept
-                // in ErrorOut instead of escaping the thread.
-                stoppedFetchEvent.Set();
+                // The exception is kept in ErrorOut instead of escaping the thread, before the
+                // failure also signals stopped, so Stop does not time out and then sees it.
                 error = ex;
+                stoppedFetchEvent.Set();
             }
         }
 

@@ -111,8 +111,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
 
         public void Start() {
             lock (theLock) {
-                // The variables from the previous run are cleared before the state check, so this
-                // happens even if the checks below then throw.
+                // The state is checked first, so a running acquisition keeps its variables. The
+                // variables from the previous run are cleared before the checks below, so this
+                // happens even if they then throw.
+                CheckState(AcquisitionState.Stopped);
                 foreach (var variable in allMeasuredVariables) {
                     try {
                         variable.ClearSignal();
@@ -124,11 +126,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
 
                 allMeasuredVariables.Clear();
 
-                // Validation runs in this order: state, then acquisition-level checks, then the
-                // single configuration, then the recorder variables. configurations[0] is safe
-                // only because ValidateAcquisition has rejected null and the setter has rejected
-                // empty lists.
-                CheckState(AcquisitionState.Stopped);
+                // Validation runs in this order: acquisition-level checks, then the single
+                // configuration, then the recorder variables. configurations[0] is safe only
+                // because ValidateAcquisition has rejected null and the setter has rejected empty
+                // lists.
                 ValidateAcquisition();
 
                 var configuration = configurations[0];
@@ -168,33 +169,45 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
                     }
                 }
 
-                // Start time in seconds since the Unix epoch, in UTC. For example, 1.5 s after the
-                // epoch gives 1.5.
-                acquisitionStartTime = (DateTime.UtcNow - Utils.UnixEpochTime).TotalSeconds;
-                activeCapture = capture;
+                try {
+                    // Start time in seconds since the Unix epoch, in UTC. For example, 1.5 s after the
+                    // epoch gives 1.5.
+                    acquisitionStartTime = (DateTime.UtcNow - Utils.UnixEpochTime).TotalSeconds;
+                    activeCapture = capture;
 
-                fetcher = new DataFetcher(activeCapture);
-                // Data flows from the capture through the fetcher and the data manager into the
-                // recorder. Both consumers are registered before fetcher.Start, so no fetched data
-                // arrives without a consumer.
-                dataManager = new CapturedDataManager(activeFramework, Configurations[0], acquisitionRecorder);
+                    fetcher = new DataFetcher(activeCapture);
+                    // Data flows from the capture through the fetcher and the data manager into the
+                    // recorder. Both consumers are registered before fetcher.Start, so no fetched data
+                    // arrives without a consumer.
+                    dataManager = new CapturedDataManager(activeFramework, Configurations[0], acquisitionRecorder);
 
-                fetcher.RegisterConsumer(dataManager);
-                dataManager.RegisterConsumer(acquisitionRecorder);
+                    fetcher.RegisterConsumer(dataManager);
+                    dataManager.RegisterConsumer(acquisitionRecorder);
 
-                foreach (var acqconfiguration in configurations) {
-                    foreach (var v in acqconfiguration.Variables) {
-                        allMeasuredVariables.Add(v);
+                    foreach (var acqconfiguration in configurations) {
+                        foreach (var v in acqconfiguration.Variables) {
+                            allMeasuredVariables.Add(v);
+                        }
                     }
+
+                    // The recorder result is reset with this run's start time before fetching begins.
+                    acquisitionRecorder.ResetRecorderResult(configurations, acquisitionStartTime);
+
+                    fetcher.Start();
+                } catch {
+                    // The capture started above is stopped again, so a failed start leaves none
+                    // running.
+                    activeCapture = null;
+                    try {
+                        capture.Stop();
+                    } catch {
+                        // The failure to start is the one reported.
+                    }
+                    throw;
                 }
 
-                // The recorder result is reset with this run's start time before fetching begins.
-                acquisitionRecorder.ResetRecorderResult(configurations, acquisitionStartTime);
-
-                fetcher.Start();
-
                 // State becomes Started only after everything above has succeeded. Any exception
-                // leaves the acquisition in Stopped.
+                // leaves the acquisition in Stopped, with no capture running.
                 State = AcquisitionState.Started;
             }
         }

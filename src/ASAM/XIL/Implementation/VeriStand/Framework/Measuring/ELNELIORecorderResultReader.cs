@@ -261,7 +261,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
                 Id = u.ID,
                 IsAbsolute = GetIsAbsoluteValue(u.DESC),
                 PhysicalDimensionId = u.PHYSICALDIMENSIONREF.IDREF,
-                Description = string.Join(" ", u.DESC.Select(desc => desc.Value))
+                Description = u.DESC == null ? string.Empty : string.Join(" ", u.DESC.Select(desc => desc.Value))
             }).ToList();
             // ToDictionary throws on duplicate dimension IDs, which ends in the generic loading
             // error.

@@ -148,8 +148,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
             case PlayerInternalState.ePlayerStartedStimulationStarted:
             case PlayerInternalState.ePlayerPausedStimulationStarted:
               // Only the first generator's time is read, on the assumption that all generators
-              // started together; with no generators this index throws.
-              result = this.signalGenerators[0].ElapsedTime;
+              // started together; with no generators it is 0.
+              result = this.signalGenerators.Count > 0 ? this.signalGenerators[0].ElapsedTime : 0;
               break;
             case PlayerInternalState.ePlayerStoppedStimulationStarted:
             case PlayerInternalState.ePlayerStoppedStimulationStopped:
@@ -229,9 +229,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
       {
         CheckState(PlayerInternalState.ePlayerStoppedStimulationStopped, PlayerInternalState.ePlayerStoppedStimulationStarted);
 
-        // Clear empties the dictionary in place and does not set assignmentsChanged, unlike the
-        // setter.
+        // Clear empties the dictionary in place; as with the setter, the generators are rebuilt on
+        // the next DoStart from what is then added.
         this.Assignments.Clear();
+        this.assignmentsChanged = true;
         this.SignalDescriptionSet = null;
         foreach (var playerSignalGenerator in this.signalGenerators)
         {
@@ -586,42 +587,61 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
 
         var fts = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForDeploy, this.framework);
 
-        foreach (var portAssignmentPair in sgDictionary)
+        try
         {
-          ISignalGenerator sg = null;
-
-          // The port kinds are tried in order MA, network, ECUC; the first one that returns a
-          // generator is used.
-          if (portAssignmentPair.Key is IMAPort)
+          foreach (var portAssignmentPair in sgDictionary)
           {
-            sg = ((IMAPort)portAssignmentPair.Key).CreateSignalGenerator();
-          }
+            ISignalGenerator sg = null;
 
-          if (sg == null)
-          {
-            if (portAssignmentPair.Key is INetworkPort)
+            // The port kinds are tried in order MA, network, ECUC; the first one that returns a
+            // generator is used.
+            if (portAssignmentPair.Key is IMAPort)
             {
-              sg = ((INetworkPort)portAssignmentPair.Key).CreateSignalGenerator();
+              sg = ((IMAPort)portAssignmentPair.Key).CreateSignalGenerator();
+            }
+
+            if (sg == null)
+            {
+              if (portAssignmentPair.Key is INetworkPort)
+              {
+                sg = ((INetworkPort)portAssignmentPair.Key).CreateSignalGenerator();
+              }
+            }
+
+            if (sg == null)
+            {
+              if (portAssignmentPair.Key is IECUCPort)
+              {
+                sg = ((IECUCPort)portAssignmentPair.Key).CreateSignalGenerator();
+              }
+            }
+
+            if (sg == null)
+            {
+              // Throwing here leaves the previous generators in place; generators already created in
+              // this call are disposed below.
+              throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(Resources.NotASignalGeneratorPort);
+            }
+
+            newSignalGenerators.Add(sg);
+            fts.PlayerToSignalGenerator(this, sg, portAssignmentPair.Value);
+          }
+        }
+        catch (Exception)
+        {
+          foreach (var newSignalGenerator in newSignalGenerators)
+          {
+            try
+            {
+              newSignalGenerator.Dispose();
+            }
+            catch
+            {
+              // Nothing we can do here, not even send a log message
             }
           }
 
-          if (sg == null)
-          {
-            if (portAssignmentPair.Key is IECUCPort)
-            {
-              sg = ((IECUCPort)portAssignmentPair.Key).CreateSignalGenerator();
-            }
-          }
-
-          if (sg == null)
-          {
-            // Throwing here leaves the previous generators in place; generators already created in
-            // this call are not disposed.
-            throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(Resources.NotASignalGeneratorPort);
-          }
-
-          fts.PlayerToSignalGenerator(this, sg, portAssignmentPair.Value);
-          newSignalGenerators.Add(sg);
+          throw;
         }
       }
 
@@ -672,28 +692,49 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
         this.assignmentsChanged = false;
       }
 
-      foreach (var generator in this.signalGenerators)
+      try
       {
-        switch (generator.State)
+        foreach (var generator in this.signalGenerators)
         {
-          case SignalGeneratorState.STOPPED:
-            // Only a STOPPED generator is loaded; LOADED, RUNNING, PAUSED and FINISHED ones are
-            // started as they are, which lets a paused player resume without reloading.
-            generator.LoadToTarget();
-            break;
-          case SignalGeneratorState.LOADED:
-          case SignalGeneratorState.RUNNING:
-          case SignalGeneratorState.PAUSED:
-          case SignalGeneratorState.FINISHED:
-            break;
-          case SignalGeneratorState.NONE:
-            throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(Resources.UnexpectedError);
-          default:
-            throw new ArgumentOutOfRangeException();
+          switch (generator.State)
+          {
+            case SignalGeneratorState.STOPPED:
+              // Only a STOPPED generator is loaded; LOADED, RUNNING, PAUSED and FINISHED ones are
+              // started as they are, which lets a paused player resume without reloading.
+              generator.LoadToTarget();
+              break;
+            case SignalGeneratorState.LOADED:
+            case SignalGeneratorState.RUNNING:
+            case SignalGeneratorState.PAUSED:
+            case SignalGeneratorState.FINISHED:
+              break;
+            case SignalGeneratorState.NONE:
+              throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(Resources.UnexpectedError);
+            default:
+              throw new ArgumentOutOfRangeException();
+          }
+          // Start is called for every generator whatever its state; a failure on one generator
+          // stops the earlier ones again below.
+          generator.Start();
         }
-        // Start is called for every generator whatever its state, so a failure on one generator
-        // leaves the earlier ones already running.
-        generator.Start();
+      }
+      catch (Exception)
+      {
+        // The player keeps its state: unless it stays paused, none of its generators is left
+        // running.
+        if (this.playerInternalState != PlayerInternalState.ePlayerPausedStimulationStarted)
+        {
+          try
+          {
+            this.DoStop();
+          }
+          catch
+          {
+            // The failure to start is the one reported.
+          }
+        }
+
+        throw;
       }
     }
 

@@ -52,83 +52,92 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
             // before the first CommitTransaction.
             usiFile = new UsiFile(fileName, "MDF4", tUsiOpenMode.USI_OPEN_MODE_CREATE);
 
-            // USI calls a acquisition calibration group to a task
-            UsiChannelGroup[] chanGroups = recorderResult.GetTaskNames().Select(task => new UsiChannelGroup(task)).ToArray();
-            // Groups are attached before their channels are filled in; each group name is the task
-            // name and is used as the key for the time channel.
-            usiFile.SetChannelGroups(chanGroups);
-
-            // set attributes for tasks and add channels for that task
-            foreach (UsiChannelGroup chanGroup in chanGroups)
+            try
             {
-                // The task's port name goes on the group and on every data channel of the task, so
-                // the MDF reader can see which port each channel came from.
-                string portName = recorderResult.GetPortName(chanGroup.Name);
-                chanGroup.SetStringProperty("si_tx_path", portName);
+                // USI calls a acquisition calibration group to a task
+                UsiChannelGroup[] chanGroups = recorderResult.GetTaskNames().Select(task => new UsiChannelGroup(task)).ToArray();
+                // Groups are attached before their channels are filled in; each group name is the task
+                // name and is used as the key for the time channel.
+                usiFile.SetChannelGroups(chanGroups);
 
-                // you need a dedicated time channel that will be controllable to store xvalues
-                UsiChannel timeChan = new UsiChannel("Time", tUsiType.USI_TYPE_FLOAT64, "s");
-                // One time channel per task. AddData uses this map both to tell whether a task is
-                // known and to find where its x values go.
-                usiTimeChannels.Add(chanGroup.Name, timeChan);
-                // The time channel is the first channel of the group, ahead of all the data
-                // channels.
-                List<UsiChannel> chanCollection = new List<UsiChannel>{ timeChan };
-
-                // Add properties to all channels to store acquisition configuration name and port
-                List<Tuple<UsiChannel, string> > chanAttributes = new List<Tuple<UsiChannel, string>>();
-
-                // add channel for each acquisition configuration
-                foreach (string acqConfig in recorderResult.GetAcquisitionConfigurationNames(chanGroup.Name))
+                // set attributes for tasks and add channels for that task
+                foreach (UsiChannelGroup chanGroup in chanGroups)
                 {
-                    // get all variables
-                    foreach (string curVar in recorderResult.GetVariableNames(chanGroup.Name, acqConfig))
+                    // The task's port name goes on the group and on every data channel of the task, so
+                    // the MDF reader can see which port each channel came from.
+                    string portName = recorderResult.GetPortName(chanGroup.Name);
+                    chanGroup.SetStringProperty("si_tx_path", portName);
+
+                    // you need a dedicated time channel that will be controllable to store xvalues
+                    UsiChannel timeChan = new UsiChannel("Time", tUsiType.USI_TYPE_FLOAT64, "s");
+                    // One time channel per task. AddData uses this map both to tell whether a task is
+                    // known and to find where its x values go.
+                    usiTimeChannels.Add(chanGroup.Name, timeChan);
+                    // The time channel is the first channel of the group, ahead of all the data
+                    // channels.
+                    List<UsiChannel> chanCollection = new List<UsiChannel>{ timeChan };
+
+                    // Add properties to all channels to store acquisition configuration name and port
+                    List<Tuple<UsiChannel, string> > chanAttributes = new List<Tuple<UsiChannel, string>>();
+
+                    // add channel for each acquisition configuration
+                    foreach (string acqConfig in recorderResult.GetAcquisitionConfigurationNames(chanGroup.Name))
                     {
-                        // Type and unit come from the recorder result, not from sample data,
-                        // because no samples exist while the channels are being laid out.
-                        tUsiType chanDataType = recorderResult.GetVariableUsiType(chanGroup.Name, acqConfig, curVar);
-                        IUnit usedChanUnit = recorderResult.GetVariableUnit(chanGroup.Name, acqConfig, curVar);
-
-                        // keep track of the units to add to unit specification in the end
-                        if (!mdfUnits.ContainsKey(usedChanUnit.Name))
+                        // get all variables
+                        foreach (string curVar in recorderResult.GetVariableNames(chanGroup.Name, acqConfig))
                         {
-                            // Only the first unit object seen for a name is kept; a later unit
-                            // with the same name but other factors is dropped from the unit spec.
-                            mdfUnits[usedChanUnit.Name] = usedChanUnit;
+                            // Type and unit come from the recorder result, not from sample data,
+                            // because no samples exist while the channels are being laid out.
+                            tUsiType chanDataType = recorderResult.GetVariableUsiType(chanGroup.Name, acqConfig, curVar);
+                            IUnit usedChanUnit = recorderResult.GetVariableUnit(chanGroup.Name, acqConfig, curVar);
+
+                            // keep track of the units to add to unit specification in the end
+                            if (!mdfUnits.ContainsKey(usedChanUnit.Name))
+                            {
+                                // Only the first unit object seen for a name is kept; a later unit
+                                // with the same name but other factors is dropped from the unit spec.
+                                mdfUnits[usedChanUnit.Name] = usedChanUnit;
+                            }
+
+                            // get data type and unit of variable as they are not inferable from data
+                            // events are not included in curve data objects but are logged as other variables and need special handling
+                            UsiChannel dataChan = new UsiChannel(curVar, chanDataType, usedChanUnit.Name);
+
+                            chanAttributes.Add(new Tuple<UsiChannel, string>(dataChan, acqConfig));
+                            chanCollection.Add(dataChan);
+                            // A duplicate variable name across tasks throws ArgumentException here,
+                            // before the file is committed.
+                            usiDataChannels.Add(dataChan.Name, dataChan);
                         }
+                    }
 
-                        // get data type and unit of variable as they are not inferable from data
-                        // events are not included in curve data objects but are logged as other variables and need special handling
-                        UsiChannel dataChan = new UsiChannel(curVar, chanDataType, usedChanUnit.Name);
+                    //assign channels to grouptask
+                    chanGroup.SetChannels(chanCollection.ToArray());
 
-                        chanAttributes.Add(new Tuple<UsiChannel, string>(dataChan, acqConfig));
-                        chanCollection.Add(dataChan);
-                        // A duplicate variable name across tasks throws ArgumentException here,
-                        // before the file is committed.
-                        usiDataChannels.Add(dataChan.Name, dataChan);
+                    // Properties are set only after SetChannels has attached the channels to the
+                    // group.
+                    foreach (var attribute in chanAttributes)
+                    {
+                        attribute.Item1.SetStringProperty("description", attribute.Item2); // store name of acq config in MDF description as attribute is not respected
+                        attribute.Item1.SetStringProperty("si_tx_path", portName);
                     }
                 }
 
-                //assign channels to grouptask
-                chanGroup.SetChannels(chanCollection.ToArray());
+                // set unit spec after all variables in tasks are iterated
+                usiFile.SetStringProperty("description", SerializedUnitInfo(mdfUnits));
 
-                // Properties are set only after SetChannels has attached the channels to the
-                // group.
-                foreach (var attribute in chanAttributes)
-                {
-                    attribute.Item1.SetStringProperty("description", attribute.Item2); // store name of acq config in MDF description as attribute is not respected
-                    attribute.Item1.SetStringProperty("si_tx_path", portName);
-                }
+                //Setting the absolute start of the first measurement
+                usiFile.FileTimestamp = recorderResult.AcquisitionStartTime + 2082844800; //Add datetime.Date(1904, 1, 1) because the conversion to Doulbe in XILApi includes the timespan
+
+                //Commit the channel setup to the file
+                usiFile.CommitTransaction();
             }
-
-            // set unit spec after all variables in tasks are iterated
-            usiFile.SetStringProperty("description", SerializedUnitInfo(mdfUnits));
-
-            //Setting the absolute start of the first measurement
-            usiFile.FileTimestamp = recorderResult.AcquisitionStartTime + 2082844800; //Add datetime.Date(1904, 1, 1) because the conversion to Doulbe in XILApi includes the timespan
-
-            //Commit the channel setup to the file
-            usiFile.CommitTransaction();
+            catch
+            {
+                // The file created above is released, since the caller gets no logger to dispose.
+                usiFile.Dispose();
+                throw;
+            }
         }
 
         /// <inheritdoc/>

@@ -142,8 +142,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
             }
             catch (Exception ex)
             {
-                // The exception is kept in ErrorOut instead of escaping the thread, before the
-                // failure also signals stopped, so Stop does not time out and then sees it.
+                // The exception is kept in ErrorOut instead of escaping the thread. Stopped is
+                // signalled after it, so Stop does not time out and its caller sees the failure.
                 error = ex;
                 stoppedFetchEvent.Set();
             }

@@ -99,10 +99,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Common.Watcher
         /// </summary>
         private void ValidateCondition(string condition)
         {
-            string str;
-            bool keepVariableSpecifier;
-            new Expression(condition, out keepVariableSpecifier, out str);
-            if (!keepVariableSpecifier)
+            string errorMessage;
+            bool isValid;
+            new Expression(condition, out isValid, out errorMessage);
+            if (!isValid)
             {
                 throw AsamExceptionFactory.Create_eCOMMON_TRIGGER_SYNTAX_ERROR(condition);
             }

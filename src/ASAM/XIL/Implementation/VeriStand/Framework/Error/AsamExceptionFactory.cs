@@ -19,7 +19,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         /// Returns a copy of the message table, so callers can change the result without affecting
         /// the messages used by this factory.
         /// </summary>
-        public static Dictionary<FrameworkErrorCodes, string> ErrorMessagess
+        public static Dictionary<FrameworkErrorCodes, string> ErrorMessages
         {
             get
             {
@@ -179,7 +179,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         }
 
         /// <summary>
-        /// Message templates keyed by error code. CreateError and ErrorMessagess can only handle
+        /// Message templates keyed by error code. CreateError and ErrorMessages can only handle
         /// codes listed here, and the {n} placeholders decide how many arguments a caller must
         /// pass.
         /// </summary>

@@ -159,14 +159,14 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         {
             string v = _errorMessages[errorCode];
             string text = string.Format(v, args);
-            return new FrameworkException_impl(null, (ulong)((long)errorCode), text, 0UL, string.Empty);
+            return new FrameworkException_impl(null, (ulong)errorCode, text, 0UL, string.Empty);
         }
 
         public static FrameworkException CreateError(FrameworkErrorCodes errorCode, Exception exception, params string[] args)
         {
             string v = _errorMessages[errorCode];
             string text = string.Format(v, args);
-            return new FrameworkException_impl(exception, (ulong)((long)errorCode), text, 0UL, string.Empty);
+            return new FrameworkException_impl(exception, (ulong)errorCode, text, 0UL, string.Empty);
         }
         
         /// <summary>

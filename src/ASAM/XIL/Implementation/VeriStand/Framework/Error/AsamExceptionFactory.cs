@@ -157,15 +157,15 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         /// </summary>
         public static FrameworkException CreateError(FrameworkErrorCodes errorCode, params string[] args)
         {
-            string v = _errorMessages[errorCode];
-            string text = string.Format(v, args);
+            string messageTemplate = _errorMessages[errorCode];
+            string text = string.Format(messageTemplate, args);
             return new FrameworkException_impl(null, (ulong)errorCode, text, 0UL, string.Empty);
         }
 
         public static FrameworkException CreateError(FrameworkErrorCodes errorCode, Exception exception, params string[] args)
         {
-            string v = _errorMessages[errorCode];
-            string text = string.Format(v, args);
+            string messageTemplate = _errorMessages[errorCode];
+            string text = string.Format(messageTemplate, args);
             return new FrameworkException_impl(exception, (ulong)errorCode, text, 0UL, string.Empty);
         }
         

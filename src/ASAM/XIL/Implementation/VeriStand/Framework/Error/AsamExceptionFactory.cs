@@ -33,14 +33,14 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         /// </summary>
         public static FrameworkException Create_eCOMMON_INVALID_DURATION()
         {
-            string text = "Invalid duration value. Duration has to be a positive floating point number.";
-            return new FrameworkException_impl(null, 1013UL, text, 0UL, string.Empty);
+            string codeDescription = "Invalid duration value. Duration has to be a positive floating point number.";
+            return new FrameworkException_impl(null, 1013UL, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException Create_eCOMMON_TRIGGER_SYNTAX_ERROR(string triggerCondition)
         {
-            string text = string.Format("Syntax error in trigger condition {0}.", triggerCondition);
-            return new FrameworkException_impl(null, 1023UL, text, 0UL, string.Empty);
+            string codeDescription = string.Format("Syntax error in trigger condition {0}.", triggerCondition);
+            return new FrameworkException_impl(null, 1023UL, codeDescription, 0UL, string.Empty);
         }
 
         /// <summary>
@@ -49,8 +49,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         /// </summary>
         public static FrameworkException Create_eFW_OTHER_FAIL(Exception exception)
         {
-            string text = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
-            return new FrameworkException_impl(exception, 13999UL, text, 0UL, string.Empty);
+            string codeDescription = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
+            return new FrameworkException_impl(exception, 13999UL, codeDescription, 0UL, string.Empty);
         }
 
         /// <summary>
@@ -63,8 +63,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
                 errorMessage = string.Empty;
             }
 
-            string text = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
-            return new FrameworkException_impl(exception, 13999UL, text, 0UL, errorMessage);
+            string codeDescription = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
+            return new FrameworkException_impl(exception, 13999UL, codeDescription, 0UL, errorMessage);
         }
 
         /// <summary>
@@ -78,50 +78,50 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
                 errorMessage = string.Empty;
             }
 
-            string text = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
-            return new FrameworkException_impl(null, 13999UL, text, 0UL, errorMessage);
+            string codeDescription = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
+            return new FrameworkException_impl(null, 13999UL, codeDescription, 0UL, errorMessage);
         }
 
         public static FrameworkException Create_eCONTROL_UNKNOWN_PORT_NAME(string name)
         {
-            string text = string.Format("Port name {0} not found. ", name);
-            return new FrameworkException_impl(null, 12006UL, text, 0UL, string.Empty);
+            string codeDescription = string.Format("Port name {0} not found. ", name);
+            return new FrameworkException_impl(null, 12006UL, codeDescription, 0UL, string.Empty);
         }
         
         public static FrameworkException Create_eMEASURING_INVALID_DELAY()
         {
-            string text = "Stop delay must be a non-negative number.";
-            return new FrameworkException_impl(null, 9014UL, text, 0UL, string.Empty);
+            string codeDescription = "Stop delay must be a non-negative number.";
+            return new FrameworkException_impl(null, 9014UL, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException Create_eMEASURING_INVALID_CONFIGURATIONS()
         {
-            string text = "The specified list of configurations must not be null or empty.";
-            return new FrameworkException_impl(null, 9003UL, text, 0UL, string.Empty);
+            string codeDescription = "The specified list of configurations must not be null or empty.";
+            return new FrameworkException_impl(null, 9003UL, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException Create_eMEASURING_INVALID_RETRIGGERING()
         {
-            string text = "Retriggering must be a non-negative integer or -1.";
-            return new FrameworkException_impl(null, 9007UL, text, 0UL, string.Empty);
+            string codeDescription = "Retriggering must be a non-negative integer or -1.";
+            return new FrameworkException_impl(null, 9007UL, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException Create_eMEASURING_INVALID_CONFIG_NAME()
         {
-            string text = "The name of a configuration must not be an empty string. The name of a configuration must be unique among all configurations in the Acquisition.";
-            return new FrameworkException_impl(null, 9004UL, text, 0UL, string.Empty);
+            string codeDescription = "The name of a configuration must not be an empty string. The name of a configuration must be unique among all configurations in the Acquisition.";
+            return new FrameworkException_impl(null, 9004UL, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException Create_eMEASURING_INVALID_ACQUISITIONSTATE()
         {
-            string text = "The Acquisition is in wrong state.";
-            return new FrameworkException_impl(null, 9015UL, text, 0UL, string.Empty);
+            string codeDescription = "The Acquisition is in wrong state.";
+            return new FrameworkException_impl(null, 9015UL, codeDescription, 0UL, string.Empty);
         }
         
         public static FrameworkException Create_eSTIMULUS_INVALID_DURATION()
         {
-            string text = "Invalid duration value. Duration has to be a positive floating point number.";
-            return new FrameworkException_impl(null, 15004UL, text, 0UL, string.Empty);
+            string codeDescription = "Invalid duration value. Duration has to be a positive floating point number.";
+            return new FrameworkException_impl(null, 15004UL, codeDescription, 0UL, string.Empty);
         }
 
         /// <summary>
@@ -130,14 +130,14 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         /// </summary>
         public static FrameworkException Create_eSTIMULUS_ARGUMENT_OUT_OF_RANGE(string argument, string validValues)
         {
-            string text = string.Format(_errorMessages[FrameworkErrorCodes.eSTIMULUS_ARGUMENT_OUT_OF_RANGE], argument, validValues);
-            return new FrameworkException_impl(null, 15000UL, text, 0UL, string.Empty);
+            string codeDescription = string.Format(_errorMessages[FrameworkErrorCodes.eSTIMULUS_ARGUMENT_OUT_OF_RANGE], argument, validValues);
+            return new FrameworkException_impl(null, 15000UL, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException Create_eSTIMULUS_ARGUMENT_NULL(string argument)
         {
-            string text = string.Format("The argument {0} must not be null.", argument);
-            return new FrameworkException_impl(null, 15002UL, text, 0UL, string.Empty);
+            string codeDescription = string.Format("The argument {0} must not be null.", argument);
+            return new FrameworkException_impl(null, 15002UL, codeDescription, 0UL, string.Empty);
         }
 
         /// <summary>
@@ -146,8 +146,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         /// </summary>
         public static FrameworkException Create_eSTIMULUS_INDEX_OUT_OF_RANGE(string index, int maxIndex)
         {
-            string text = string.Format("The element with index {0} is not accessible. Index range is: 0 .. {1}", index, maxIndex);
-            return new FrameworkException_impl(null, 15003UL, text, 0UL, string.Empty);
+            string codeDescription = string.Format("The element with index {0} is not accessible. Index range is: 0 .. {1}", index, maxIndex);
+            return new FrameworkException_impl(null, 15003UL, codeDescription, 0UL, string.Empty);
         }
 
         /// <summary>
@@ -158,15 +158,15 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         public static FrameworkException CreateError(FrameworkErrorCodes errorCode, params string[] args)
         {
             string messageTemplate = _errorMessages[errorCode];
-            string text = string.Format(messageTemplate, args);
-            return new FrameworkException_impl(null, (ulong)errorCode, text, 0UL, string.Empty);
+            string codeDescription = string.Format(messageTemplate, args);
+            return new FrameworkException_impl(null, (ulong)errorCode, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException CreateError(FrameworkErrorCodes errorCode, Exception exception, params string[] args)
         {
             string messageTemplate = _errorMessages[errorCode];
-            string text = string.Format(messageTemplate, args);
-            return new FrameworkException_impl(exception, (ulong)errorCode, text, 0UL, string.Empty);
+            string codeDescription = string.Format(messageTemplate, args);
+            return new FrameworkException_impl(exception, (ulong)errorCode, codeDescription, 0UL, string.Empty);
         }
         
         /// <summary>

@@ -158,12 +158,12 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework
         /// </summary>
         public static void CheckIndex(ulong index, bool canBeEqualToCount, int count)
         {
-            var maximumCount = canBeEqualToCount ? count : count - 1;
+            var maxIndex = canBeEqualToCount ? count : count - 1;
             // The range check against int.MaxValue runs first so the cast to int cannot wrap a
             // large ulong into a small or negative value.
-            if (index > int.MaxValue || (int)index > maximumCount)
+            if (index > int.MaxValue || (int)index > maxIndex)
             {
-                throw AsamExceptionFactory.Create_eSTIMULUS_INDEX_OUT_OF_RANGE(index.ToString(), maximumCount);
+                throw AsamExceptionFactory.Create_eSTIMULUS_INDEX_OUT_OF_RANGE(index.ToString(), maxIndex);
             }
         }
 

@@ -331,7 +331,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework
 
 			//Create the variable appropriated to the framework mapping info
 			return CreateFrameworkVariableByType(abstractidentifier, frameworkMappingInfo.Type,
-				portConnector.Testbench, portConnector as XILSupportLibrary.Resolver.PortConnector);
+				portConnector.Testbench, portConnector);
 		}
 
 		/// <summary>

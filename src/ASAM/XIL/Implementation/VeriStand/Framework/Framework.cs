@@ -564,7 +564,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework
 			}
 
 			//Re-assign the new objects to _ports and _elnelioFrameworkConfig,
-			//and then, disconnect all port objects of previous configuration without affecting the currenct configuration
+			//and then, disconnect all port objects of previous configuration without affecting the current configuration
 
 			Dictionary<string, ELNELIOPortConnector> previousPorts = _ports;
 			// Read the config through the property before the field is cleared below. Afterwards

@@ -776,7 +776,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
             // A whole curve maps to a framework curve, with both the X axis units and the value
             // units compared. A single element maps to a scalar, and the unit compared is that of
             // the selected axis; any axis other than X uses the value unit.
-            if (((ElementExtractionInfo)fromCurve).Item is ElementExtractionInfoOneToOne)
+            if (fromCurve.Item is ElementExtractionInfoOneToOne)
             {
                 if (!IsCurve(frameworkLabel.Type))
                 {
@@ -786,7 +786,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                 CheckUnitsIsAbsoluteAreMatching(allUnits, testBenchLabel.XAxisUnitId, frameworkLabel.XAxisUnitId);
                 CheckUnitsIsAbsoluteAreMatching(allUnits, testBenchLabel.UnitId, frameworkLabel.UnitId);
             }
-            else if (((ElementExtractionInfo)fromCurve).Item is ElementExtractionInfoElemOfArray)
+            else if (fromCurve.Item is ElementExtractionInfoElemOfArray)
             {
                 if (!fromCurve.AxisSpecified)
                 {
@@ -822,7 +822,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
             // Extracting from the X or Y axis, as an array, yields a scalar in that axis's unit.
             // Extracting from the function values, as a matrix, is only allowed with the FCNFAMILY
             // axis.
-            if (((ElementExtractionInfo)fromMap).Item is ElementExtractionInfoOneToOne)
+            if (fromMap.Item is ElementExtractionInfoOneToOne)
             {
                 if (!IsMap(frameworkLabel.Type))
                 {
@@ -833,7 +833,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                 CheckUnitsIsAbsoluteAreMatching(allUnits, testBenchLabel.YAxisUnitId, frameworkLabel.YAxisUnitId);
                 CheckUnitsIsAbsoluteAreMatching(allUnits, testBenchLabel.UnitId, frameworkLabel.UnitId);
             }
-            else if (((ElementExtractionInfo)fromMap).Item is ElementExtractionInfoElemOfArray)
+            else if (fromMap.Item is ElementExtractionInfoElemOfArray)
             {
                 if (!fromMap.AxisSpecified)
                 {
@@ -858,7 +858,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                     throw new VeriStandException(InvalidMappingErrorCode, Resources.LabelAndMappingTypeMismatch);
                 }
             }
-            else if (((ElementExtractionInfo)fromMap).Item is ElementExtractionInfoElemOfMatrix)
+            else if (fromMap.Item is ElementExtractionInfoElemOfMatrix)
             {
                 if (!fromMap.AxisSpecified)
                 {

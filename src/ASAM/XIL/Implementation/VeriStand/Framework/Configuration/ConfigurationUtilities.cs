@@ -26,10 +26,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         /// FrameworkVarType rather than by listing members, so IsCurve and IsMap depend on the
         /// enum's declaration order staying unchanged.
         /// </summary>
-        private const int FirstCurveVarType = 15;
-        private const int LastCurveVarType = 22;
-        private const int FirstMapVarType = 23;
-        private const int LastMapVarType = 38;
+        private const int FirstCurveVarType = (int)FrameworkVarType.fLOATINTCURVE;
+        private const int LastCurveVarType = (int)FrameworkVarType.sTRINGSTRINGCURVE;
+        private const int FirstMapVarType = (int)FrameworkVarType.fLOATFLOATINTMAP;
+        private const int LastMapVarType = (int)FrameworkVarType.sTRINGSTRINGSTRINGMAP;
 
         private static readonly NationalInstruments.VeriStand.Internal.XMLSerializerUtils<XILSupportLibrary.FullMappingAccess.Mapping> _serializer 
             = new NationalInstruments.VeriStand.Internal.XMLSerializerUtils<XILSupportLibrary.FullMappingAccess.Mapping>();

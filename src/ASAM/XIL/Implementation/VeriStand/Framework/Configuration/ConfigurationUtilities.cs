@@ -45,7 +45,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         private static readonly XILSupportLibrary.FullMappingAccess.MappingUnitListUnit _neutralUnit = new XILSupportLibrary.FullMappingAccess.MappingUnitListUnit
             {
                 Id = SmartAccess.NEUTRAL_UNIT_NAME,
-                PhysicalDimensionId = "NO_DIM",
+                PhysicalDimensionId = Utils.NeutralPhysicalDimension.Id,
                 DisplayName = String.Empty,
                 Factor = 1.0d,
                 Offset = 0.0d,

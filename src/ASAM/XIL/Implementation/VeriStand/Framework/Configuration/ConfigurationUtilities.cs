@@ -445,9 +445,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         /// may appear twice and no testbench string may appear twice, so the table can be read
         /// either way.
         /// </summary>
-        private static void CheckD6Rule(List<MappingConversionTableListConversionTable> allConversionTable)
+        private static void CheckD6Rule(List<MappingConversionTableListConversionTable> allConversionTables)
         {
-            foreach (MappingConversionTableListConversionTable convTable in allConversionTable)
+            foreach (MappingConversionTableListConversionTable convTable in allConversionTables)
             {
                 if (HasDuplicates(convTable.StringMapping.Select(stringMapping => stringMapping.FrameworkString), x => x))
                 {
@@ -597,8 +597,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                 // A testbench label is found only through its port and its id together; a matching
                 // id on another port does not count.
                 if (!testBenchLabelDictionary.TryGetValue(tbPortId, 
-                        out Dictionary<string, MappingTestbenchLabelListTestbenchLabel> portIdDictionary) || 
-                    !portIdDictionary.ContainsKey(tbLabelId))
+                        out Dictionary<string, MappingTestbenchLabelListTestbenchLabel> portLabelDictionary) || 
+                    !portLabelDictionary.ContainsKey(tbLabelId))
                 {
                     throw new VeriStandException(InvalidMappingErrorCode, Resources.NotDefinedLabel);
                 }
@@ -909,9 +909,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         /// Returns at the first repeat without scanning the rest. The default equality comparer is
         /// used, so two null keys also count as a duplicate.
         /// </summary>
-        private static bool HasDuplicates<T, TZ>(IEnumerable<T> list, Func<T, TZ> uniqueSelector)
+        private static bool HasDuplicates<T, TKey>(IEnumerable<T> list, Func<T, TKey> uniqueSelector)
         {
-            HashSet<TZ> uniqueValues = new HashSet<TZ>();
+            HashSet<TKey> uniqueValues = new HashSet<TKey>();
 
             foreach (T item in list)
             {
@@ -969,11 +969,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
             {
                 foreach (MappingTestbenchLabelListTestbenchLabel testBenchLabel in testbenchLabelList.TestbenchLabel)
                 {
-                    if (testBenchLabel.Item is MappingTestbenchLabelListTestbenchLabelTestbenchSimpleType mappingTestbenchLabelListTestbenchLabel)
+                    if (testBenchLabel.Item is MappingTestbenchLabelListTestbenchLabelTestbenchSimpleType mappingTestbenchLabelListSimpleType)
                     {
-                        if (mappingTestbenchLabelListTestbenchLabel.Metadata == null)
+                        if (mappingTestbenchLabelListSimpleType.Metadata == null)
                         {
-                            mappingTestbenchLabelListTestbenchLabel.Metadata = new TestbenchMetadata();
+                            mappingTestbenchLabelListSimpleType.Metadata = new TestbenchMetadata();
                         }
                     }
                     else if (testBenchLabel.Item is MappingTestbenchLabelListTestbenchLabelTestbenchCurveType mappingTestbenchLabelListCurveType)

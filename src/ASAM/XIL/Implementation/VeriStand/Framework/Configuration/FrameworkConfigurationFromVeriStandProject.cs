@@ -28,7 +28,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
     /// </summary>
     public class FrameworkConfigurationFromVeriStandProject : INIVSFrameworkConfig
     {
-        private const String PatameterGuid = "03D3B9A5-1485-13A6-56C6D6209A7E7998";
+        private const String ParameterGuid = "03D3B9A5-1485-13A6-56C6D6209A7E7998";
         private const String MaportName = "MA Port";
         private const String EESPortName = "EES Port";
         private const String NeutralPhysDimId = "ELNELIO_NO_DIM";
@@ -479,11 +479,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                 Item =
                     new MappingTestbenchLabelListTestbenchLabelTestbenchSimpleType
                     {
-                        Type = GetTesbenchValueType(channel),
+                        Type = GetTestbenchValueType(channel),
                         Metadata = new TestbenchMetadata
                         {
                             IsReadable = channel.IsReadable,
-                            IsWritable = channel.TypeGUID == PatameterGuid || channel.IsWritable
+                            IsWritable = channel.TypeGUID == ParameterGuid || channel.IsWritable
                         }
                     },
                 UnitId = channel.Units,
@@ -495,7 +495,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         /// </summary>
         /// <param name="channel">channel</param>
         /// <returns>testbench value type</returns>
-        private static TestbenchValueType GetTesbenchValueType(ChannelType channel)
+        private static TestbenchValueType GetTestbenchValueType(ChannelType channel)
         {
             // For example, 1x1 is a scalar, 1xN or Nx1 is a vector, and 3x4 is a matrix.
             // GetFrameworkVariableType must classify shapes the same way.
@@ -530,7 +530,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                     new FrameworkMetadata
                     {
                         IsReadable = channel.IsReadable,
-                        IsWritable = channel.TypeGUID == PatameterGuid || channel.IsWritable,
+                        IsWritable = channel.TypeGUID == ParameterGuid || channel.IsWritable,
                     },
                 UnitId = channel.Units,
             };
@@ -552,7 +552,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
 
         private static FrameworkVarType GetFrameworkVariableType(ChannelType channel)
         {
-            // This must stay in step with GetTesbenchValueType so that the framework and testbench
+            // This must stay in step with GetTestbenchValueType so that the framework and testbench
             // types of a mapped pair match.
             if (channel.RowDim == 1 && channel.ColDim == 1) return FrameworkVarType.fLOAT64;
             if (channel.RowDim == 1 || channel.ColDim == 1) return FrameworkVarType.fLOAT64VECTOR;

@@ -295,7 +295,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
             // each array describing the same channel. GetLabelMappings depends on that pairing.
             var frameworkLabels = GetFrameworkLabels(channelNodes).ToArray();
             var testbenchLabels = GetTestbenchLabels(channelNodes).ToArray();
-            MappingMappingTableLabelMapping[] labelMapping = GetLabelMappings(frameworkLabels, testbenchLabels);
+            MappingMappingTableLabelMapping[] labelMappings = GetLabelMappings(frameworkLabels, testbenchLabels);
             var units = GetUnits(channelNodes).ToArray();
             var physicalDimensions = GetPhysicalDimensions().ToArray();
 
@@ -320,7 +320,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                 {
                     new MappingMappingTable
                     {
-                        LabelMappingList = labelMapping
+                        LabelMappingList = labelMappings
                     }
                 },
                 UnitList = new MappingUnitList[]
@@ -361,7 +361,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
             // Every unit gets the single neutral physical dimension defined in
             // GetPhysicalDimensions, with factor 1 and offset 0. For example, the value 5 in this
             // unit stays 5 after conversion.
-            return GetUnitNames(baseNodes).Select(unit => CreateUnit(unit, NeutralPhysDimId));
+            return GetUnitNames(baseNodes).Select(unitName => CreateUnit(unitName, NeutralPhysDimId));
         }
 
         /// <summary>
@@ -420,11 +420,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
             // Label mappings are paired by index, so the two arrays must come from the same node
             // list in the same order. The testbench array must hold at least as many entries as
             // the framework array, or the loop throws.
-            MappingMappingTableLabelMapping[] labelMapping =
+            MappingMappingTableLabelMapping[] labelMappings =
                 new MappingMappingTableLabelMapping[frameworkLabels.Length];
             for (int i = 0; i < frameworkLabels.Length; i++)
-                labelMapping[i] = GetLabelMapping(frameworkLabels[i], testbenchLabels[i]);
-            return labelMapping;
+                labelMappings[i] = GetLabelMapping(frameworkLabels[i], testbenchLabels[i]);
+            return labelMappings;
         }
 
         /// <summary>
@@ -507,11 +507,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
         /// <summary>
         /// Create a list of XIL framework labels from given IBaseNodes.
         /// </summary>
-        /// <param name="channels">IBaseNodes</param>
+        /// <param name="baseNodes">IBaseNodes</param>
         /// <returns>XIL framework labels</returns>
-        private static IEnumerable<MappingFrameworkLabelListFrameworkLabel> GetFrameworkLabels(IEnumerable<BaseNodeType> channels)
+        private static IEnumerable<MappingFrameworkLabelListFrameworkLabel> GetFrameworkLabels(IEnumerable<BaseNodeType> baseNodes)
         {
-            return channels.Select(channel => GetFrameworkLabel(channel));
+            return baseNodes.Select(baseNode => GetFrameworkLabel(baseNode));
         }
 
         /// <summary>

@@ -44,13 +44,13 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
                 ? mappingFilePaths : GetAbsoluteFilePaths(frameworkConfig.ConfigFileName, mappingFilePaths)));
             ConfigurationUtilities.ValidateMappingWithRules(mapping);
 
-            var mappingObjects = XMLMappingSource.GetSmartAccessFromMappingSource(mapping);
+            var smartAccess = XMLMappingSource.GetSmartAccessFromMappingSource(mapping);
 
             _mappingFileNames = new List<IMappingFileInfo>(frameworkConfig.MappingFileNames);
             ConfigFileName = frameworkConfig.ConfigFileName;
-            Mapping = new FrameworkMapping(mappingObjects);
-            QuantityFactory = new QuantityFactory(mappingObjects);
-            SmartAccess = mappingObjects;
+            Mapping = new FrameworkMapping(smartAccess);
+            QuantityFactory = new QuantityFactory(smartAccess);
+            SmartAccess = smartAccess;
             _portDefinitions = new List<IPortDef>(frameworkConfig.PortDefs);
         }
 
@@ -77,11 +77,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Configuration
             var mapping = ConfigurationUtilities.CreateMappingObjectFromXMLFiles(GetAbsoluteFilePaths(ConfigFileName, frameworkConfiguration.MappingFileList.Select(f => f.Path)).ToList());
             ConfigurationUtilities.ValidateMappingWithRules(mapping);
 
-            var mappingObjects = XMLMappingSource.GetSmartAccessFromMappingSource(mapping);
+            var smartAccess = XMLMappingSource.GetSmartAccessFromMappingSource(mapping);
 
-            Mapping = new FrameworkMapping(mappingObjects);
-            QuantityFactory = new QuantityFactory(mappingObjects);
-            SmartAccess = mappingObjects;
+            Mapping = new FrameworkMapping(smartAccess);
+            QuantityFactory = new QuantityFactory(smartAccess);
+            SmartAccess = smartAccess;
             _portDefinitions = new List<IPortDef>();
 
             // PortConfigurationFile is rewritten in place on the deserialized object before the

@@ -501,17 +501,17 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
         }
 
         private ICapture CreateCapture(IAcquisitionConfiguration configuration, IPort port, ITestbench testbench) {
-            var eCameca = port as IECUMPort;
-            var masterAlpha = port as IMAPort;
+            var ecumPort = port as IECUMPort;
+            var maPort = port as IMAPort;
             var networkPort = port as INetworkPort;
 
             ICapture capture;
             var variableDictionary = CreateVariableDictionary(configuration.Variables);
-            if (eCameca != null) {
-                capture = eCameca.CreateCapture(configuration.TaskName);
+            if (ecumPort != null) {
+                capture = ecumPort.CreateCapture(configuration.TaskName);
             }
-            else if (masterAlpha != null) {
-                capture = masterAlpha.CreateCapture(configuration.TaskName);
+            else if (maPort != null) {
+                capture = maPort.CreateCapture(configuration.TaskName);
             }
             else if (networkPort != null) {
                 throw new NotImplementedException();

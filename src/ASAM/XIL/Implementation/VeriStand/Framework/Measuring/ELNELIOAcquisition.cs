@@ -228,29 +228,29 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
                 // Every shutdown step runs even if an earlier one fails. Only the last error
                 // recorded is rethrown, and a fetcher ErrorOut overrides errors from the steps
                 // before it.
-                Exception firstException = null;
+                Exception lastException = null;
                 try {
                     fetcher.Stop();
                 }
                 catch (Exception ex) {
-                    firstException = ex;
+                    lastException = ex;
                 }
 
                 try {
                     currentCapture.Stop();
                 }
                 catch (Exception ex) {
-                    firstException = ex;
+                    lastException = ex;
                 }
 
                 if (fetcher.ErrorOut != null) {
-                    firstException = fetcher.ErrorOut;
+                    lastException = fetcher.ErrorOut;
                 }
 
                 try {
                     acquisitionRecorder.Stop();
                 } catch(Exception ex) {
-                    firstException = ex;
+                    lastException = ex;
                 }
 
                 // The acquisition is always returned to Stopped before any error is rethrown, so a
@@ -258,8 +258,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
                 acquisitionStartTime = -1;
                 State = AcquisitionState.Stopped;
 
-                if (firstException != null) {
-                    throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(firstException);
+                if (lastException != null) {
+                    throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(lastException);
                 }
             }
         }

@@ -308,12 +308,12 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
             }
         }
 
-        private static void ValidateVariablesAreFromTheSamePort(IAcquisitionConfiguration configuration, IPort portName)
+        private static void ValidateVariablesAreFromTheSamePort(IAcquisitionConfiguration configuration, IPort port)
         {
             // Validate that the variables are from the same port
             foreach (var variable in configuration.Variables) {
                 // The port is compared with Equals against the port of the first variable.
-                if (!variable.PortInstance.Equals(portName)) {
+                if (!variable.PortInstance.Equals(port)) {
                     throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(Resources.VariablesFromMultiplePorts);
                 }
             }
@@ -527,11 +527,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
 
         private IDictionary<string, string> CreateVariableDictionary(IList<IScalarVariable> variables) {
             var dictionary = new Dictionary<string, string>();
-            foreach (var var in variables) {
-                var label = Variables.Utils.GetTestbenchLabel(var, activeFramework);
+            foreach (var variable in variables) {
+                var label = Variables.Utils.GetTestbenchLabel(variable, activeFramework);
                 // Dictionary.Add throws on a repeated identifier. ValidateAcquisition has already
                 // rejected duplicates.
-                dictionary.Add(var.AbstractIdentifier, label);
+                dictionary.Add(variable.AbstractIdentifier, label);
             }
 
             return dictionary;

@@ -283,11 +283,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
                 // This cast relies on ValidateConfiguration having already required a condition
                 // watcher as the start trigger.
                 var condition = ((IFWConditionWatcher) configuration.StartWatcher).Condition;
-                var testbenchVariableNames = variableNames;
                 // The identifier-to-label map lets the testbench translate the variable names used
                 // in the condition.
                 var startTriggerWatcher = testbench.WatcherFactory
-                    .CreateConditionWatcher(condition, testbenchVariableNames);
+                    .CreateConditionWatcher(condition, variableNames);
                 capture.SetStartTriggerCondition(startTriggerWatcher, configuration.StartDelay);
             }
 
@@ -297,9 +296,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring {
                 // fails at the cast below.
                 if (configuration.StopWatcher is IFWConditionWatcher watcher) {
                     var condition = watcher.Condition;
-                    var testbenchVariableNames = variableNames;
                     stopTriggerWatcher = testbench.WatcherFactory
-                        .CreateConditionWatcher(condition, testbenchVariableNames);
+                        .CreateConditionWatcher(condition, variableNames);
                 } else {
                     stopTriggerWatcher = testbench.WatcherFactory
                         .CreateDurationWatcher(((IFWDurationWatcher) configuration.StopWatcher).Duration);

@@ -28,14 +28,14 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
         private AutoResetEvent stoppedFetchEvent;
         private ICapture activeCapture;
         private Exception error;
-        private uint fetchFrequency;
+        private uint fetchInterval;
         private object consumersLock;
 
         public DataFetcher(ICapture capture)
         {
             activeCapture = capture;
             // Interval in milliseconds between fetches; also sets the stop timeout.
-            fetchFrequency = 100;
+            fetchInterval = 100;
             state = FetcherState.Stopped;
             consumers = new HashSet<ICaptureResultConsumer>();
             consumersLock = new object();
@@ -49,11 +49,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
             }
         }
 
-        public uint FetchFrequency
+        public uint FetchInterval
         {
             get
             {
-                return fetchFrequency;
+                return fetchInterval;
             }
 
             set
@@ -64,7 +64,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
                 {
                     throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(Resources.InvalidFetchFrequency);
                 }
-                fetchFrequency = value;
+                fetchInterval = value;
             }
         }
 
@@ -90,7 +90,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
                 stopFetchEvent.Set();
                 // Waits up to 50 intervals for the worker, for example 5000 ms at the default 100;
                 // on timeout the state stays Started and the events are not disposed.
-                if (!stoppedFetchEvent.WaitOne((int)fetchFrequency * 50))
+                if (!stoppedFetchEvent.WaitOne((int)fetchInterval * 50))
                 {
                     throw new VeriStandException(ErrorCode.XIL_API_MeasuringFail, Resources.FetchTimedOut);
                 }
@@ -127,7 +127,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
                 {
                     // The wait doubles as the fetch interval: it times out normally and returns
                     // true once Stop signals.
-                    if (stopFetchEvent.WaitOne((int)fetchFrequency))
+                    if (stopFetchEvent.WaitOne((int)fetchInterval))
                     {
                         isStopped = true;
                     }

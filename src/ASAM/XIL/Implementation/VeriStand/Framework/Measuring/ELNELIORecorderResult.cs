@@ -136,7 +136,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
                 // Each recorder variable must belong to some acquisition configuration, matched by
                 // abstract identifier; the first matching configuration wins if several contain
                 // it, and none matching is an error.
-                IAcquisitionConfiguration foundAcqCfg = acquisitionConfigurations.FirstOrDefault(acqCfg => acqCfg.Variables.Any(var => var.AbstractIdentifier == recorderConfVar.AbstractIdentifier));
+                IAcquisitionConfiguration foundAcqCfg = acquisitionConfigurations.FirstOrDefault(acqCfg => acqCfg.Variables.Any(variable => variable.AbstractIdentifier == recorderConfVar.AbstractIdentifier));
 
                 if (foundAcqCfg == null)
                 {
@@ -554,9 +554,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 
                 // Time values are merged first so that signal lengths stay in step with the
                 // appended function values.
-                foreach (var var in variables.Values)
+                foreach (var varData in variables.Values)
                 {
-                    if (otherRecordedData.variables.TryGetValue(var.ScalarVariable.AbstractIdentifier, out VariableData otherVar))
+                    if (otherRecordedData.variables.TryGetValue(varData.ScalarVariable.AbstractIdentifier, out VariableData otherVar))
                     {
                         // Dispatches on the other variable's stored type so its values are
                         // converted into this variable's type, e.g. float samples merged into an
@@ -565,16 +565,16 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
                         switch (otherVar.VariableDataType)
                         {
                             case VariableData.Type.eBool:
-                                var.AddFcnValues(((BooleanVariableData)otherVar).FcnValues);
+                                varData.AddFcnValues(((BooleanVariableData)otherVar).FcnValues);
                                 break;
                             case VariableData.Type.eFloat:
-                                var.AddFcnValues(((FloatVariableData)otherVar).FcnValues);
+                                varData.AddFcnValues(((FloatVariableData)otherVar).FcnValues);
                                 break;
                             case VariableData.Type.eInt:
-                                var.AddFcnValues(((IntVariableData)otherVar).FcnValues);
+                                varData.AddFcnValues(((IntVariableData)otherVar).FcnValues);
                                 break;
                             case VariableData.Type.eString:
-                                var.AddFcnValues(((StringVariableData)otherVar).FcnValues);
+                                varData.AddFcnValues(((StringVariableData)otherVar).FcnValues);
                                 break;
                             default:
                                 throw new ArgumentOutOfRangeException();
@@ -799,9 +799,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
             /// Registers itself in the configuration during construction; a duplicate abstract
             /// identifier in that configuration throws.
             /// </summary>
-            public VariableData(IScalarVariable scalarScalarVariable, AcquisitionConfigurationData acquisitionConfigurationData)
+            public VariableData(IScalarVariable scalarVariable, AcquisitionConfigurationData acquisitionConfigurationData)
             {
-                ScalarVariable = scalarScalarVariable;
+                ScalarVariable = scalarVariable;
                 AcquisitionConfigurationData = acquisitionConfigurationData;
                 acquisitionConfigurationData.AddVariableData(this);
             }

@@ -222,9 +222,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
             {
                 // Only the MDF4 writer type is supported; any other type is reported as a save
                 // error, since the exception below is wrapped too.
-                if (writer.Type != "MDF4")
+                if (writer.Type != MeasuringCommon.Mdf4FileType)
                 {
-                    throw new VeriStandException(ErrorCode.RecorderResultWriterTypeNotFound, string.Format(Resources.UnsupportedType, "MDF4"));
+                    throw new VeriStandException(ErrorCode.RecorderResultWriterTypeNotFound, string.Format(Resources.UnsupportedType, MeasuringCommon.Mdf4FileType));
                 }
 
                 // The data logger is disposed even if adding the data fails, so the output file is

@@ -29,7 +29,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 			_fileName = string.Empty;
 			// A new writer records in memory, overwrites, and has no file name or version until
 			// they are set.
-			_type = "MEMORY";
+			_type = MeasuringCommon.MemoryStorage;
             _version = string.Empty;
 			_recorderStateLock = new object();
 		}
@@ -70,10 +70,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 			{
 				lock (_recorderStateLock)
 				{
-                    if (!string.Equals(value, "MDF4", StringComparison.InvariantCultureIgnoreCase)
-                        && !string.Equals(value, "MEMORY", StringComparison.InvariantCultureIgnoreCase))
+                    if (!string.Equals(value, MeasuringCommon.Mdf4FileType, StringComparison.InvariantCultureIgnoreCase)
+                        && !string.Equals(value, MeasuringCommon.MemoryStorage, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(string.Format(Resources.UnsupportedType, string.Format("{0}, {1}", "MDF4", "MEMORY")));
+                        throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(string.Format(Resources.UnsupportedType, string.Format("{0}, {1}", MeasuringCommon.Mdf4FileType, MeasuringCommon.MemoryStorage)));
                     }
 
                     // The value is stored in upper case, so "mdf4" is read back as "MDF4".
@@ -124,7 +124,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 					}
 
 					// Always stored as "4.0", so "4.0.0" is read back as "4.0".
-					_version = "4.0";
+					_version = MeasuringCommon.MdfVersion40;
 				}
 			}
 		}

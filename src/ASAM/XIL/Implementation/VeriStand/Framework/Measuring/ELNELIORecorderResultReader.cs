@@ -137,7 +137,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 
                 // Set only after every group has been read, so a failed load leaves the previous
                 // version string unchanged.
-                _fileVersion = "4.0";
+                _fileVersion = MeasuringCommon.MdfVersion40;
             }
             catch (Exception ex)
             {
@@ -324,7 +324,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
         {
             if (description != null)
             {
-                var regex = new Regex("(" + "ISABSOLUTE=" + ")(" + true.ToString() + "|" + false.ToString() + ")",
+                var regex = new Regex("(" + MeasuringCommon.IsAbsoluteDescription + ")(" + true.ToString() + "|" + false.ToString() + ")",
                     RegexOptions.IgnoreCase);
                 var isAbsoluteFlagDesc = description.FirstOrDefault(desc => regex.Match(desc.Value).Success);
                 if (isAbsoluteFlagDesc != null)
@@ -345,7 +345,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
         {
             if (description != null)
             {
-                var regex = new Regex("(" + "ANGLE-EXP=" + ")(" + @"\d+" + ")", RegexOptions.IgnoreCase);
+                var regex = new Regex("(" + MeasuringCommon.AngleDescription + ")(" + @"\d+" + ")", RegexOptions.IgnoreCase);
                 var angleExpDesc = description.FirstOrDefault(desc => regex.Match(desc.Value).Success);
                 if (angleExpDesc != null)
                 {

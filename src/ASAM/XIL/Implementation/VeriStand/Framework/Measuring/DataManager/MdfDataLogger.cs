@@ -50,7 +50,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
 
             // The file is created here, so every channel group and channel below must be set
             // before the first CommitTransaction.
-            usiFile = new UsiFile(fileName, "MDF4", tUsiOpenMode.USI_OPEN_MODE_CREATE);
+            usiFile = new UsiFile(fileName, MeasuringCommon.Mdf4FileType, tUsiOpenMode.USI_OPEN_MODE_CREATE);
 
             try
             {
@@ -336,7 +336,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                                 {
                                     // The schema has no absolute-unit field, so the flag is
                                     // written as text in DESC, for example "ISABSOLUTE=TRUE".
-                                    Value = "ISABSOLUTE=" + (channelUnit.IsAbsolute ? "TRUE" : "FALSE"),
+                                    Value = MeasuringCommon.IsAbsoluteDescription + (channelUnit.IsAbsolute ? "TRUE" : "FALSE"),
                                     lang = "en"
                                 }
                             }
@@ -375,7 +375,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                                     // Angle has no exponent attribute, so it is written into DESC,
                                     // for example "ANGLE-EXP=0". Zero exponents for the other
                                     // dimensions are left out through the Specified flags.
-                                    Value = "ANGLE-EXP=" + physicalDimension.Angle,
+                                    Value = MeasuringCommon.AngleDescription + physicalDimension.Angle,
                                     lang = "en"
                                 }
                             }

@@ -96,11 +96,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 						return;
 					}
 
-					Version v;
+					Version version;
 
 					try
 					{
-						v = new Version(value);
+						version = new Version(value);
 					}
 					catch
 					{
@@ -108,17 +108,17 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 					}
 
 					// Version can have at most 3 positive numbers, e.g. value="4.0.0" => version.Major=4, version.Minor=0, version.Build=0
-					if (v.Major == -1 || // If Major/Minor are negative then parameter has invalid format
-						v.Minor == -1 ||
-						(v.Revision != -1) || // If revision has value then passed parameter has at one more "dot" in format
-						(v.Major > 99 || v.Minor > 99 || v.Build > 99)) // Check for a valid number, as X.Y.Z => max number is "99.99.99"
+					if (version.Major == -1 || // If Major/Minor are negative then parameter has invalid format
+						version.Minor == -1 ||
+						(version.Revision != -1) || // If revision has value then passed parameter has at one more "dot" in format
+						(version.Major > 99 || version.Minor > 99 || version.Build > 99)) // Check for a valid number, as X.Y.Z => max number is "99.99.99"
 					{
 						throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(Resources.MdfVersionInvalidFormat);
 					}
 					
 					// Only 4.0 is accepted, with an optional zero build: "4.0" and "4.0.0" pass,
 					// while "4.1" and "4.0.1" are rejected.
-					if (v.Major != 4 || v.Minor != 0 || (v.Build != -1 && v.Build != 0))
+					if (version.Major != 4 || version.Minor != 0 || (version.Build != -1 && version.Build != 0))
 					{
 						throw AsamExceptionFactory.Create_eFW_OTHER_FAIL(string.Format(Resources.MdfVersionNotSupported, value));
 					}

@@ -139,15 +139,13 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring
 		{
             lock (_recorderStateLock)
             {
-                var newResultWriter = new ELNELIORecorderResultWriter()
+                return new ELNELIORecorderResultWriter()
                 {
 					_fileName = _fileName,
 					_overwrite = _overwrite,
 					_type = _type,
                     _version = _version
                 };
-
-                return newResultWriter;
             }
 		}
 

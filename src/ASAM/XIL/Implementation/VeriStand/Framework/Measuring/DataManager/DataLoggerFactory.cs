@@ -23,11 +23,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                 return null;
             }
 
-            if (recorderResultWriter is ELNELIORecorderResultWriter elneLioRecorderResultWriter)
+            if (recorderResultWriter is ELNELIORecorderResultWriter elnelioRecorderResultWriter)
             {
                 // Works on a copy so later changes to the caller's writer settings do not affect
                 // this logger.
-                recorderResultWriter = elneLioRecorderResultWriter.Copy();
+                recorderResultWriter = elnelioRecorderResultWriter.Copy();
 
             }
 

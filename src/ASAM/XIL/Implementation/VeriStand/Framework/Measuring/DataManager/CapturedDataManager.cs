@@ -49,7 +49,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
             // The downsampling factor is passed to every vector conversion so time and values are
             // thinned in the same way.
             downsampling = acquisitionRecorder.Configuration.Downsampling;
-            variableNames = acquisitionRecorder.Configuration.Variables.Select(var => var.AbstractIdentifier).ToList();  // get abstract identifiers
+            variableNames = acquisitionRecorder.Configuration.Variables.Select(variable => variable.AbstractIdentifier).ToList();  // get abstract identifiers
         }
 
         /// <inheritdoc/>

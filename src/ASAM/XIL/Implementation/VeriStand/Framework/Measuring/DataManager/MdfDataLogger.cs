@@ -289,7 +289,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
         private static string SerializedUnitInfo(Dictionary<string, IUnit> channelUnits)
         {
             // The unit spec is serialized to XML and stored as the file's description property.
-            using (StringWriter tempResultCode = new StringWriter())
+            using (StringWriter stringWriter = new StringWriter())
             {
                 HDcomment root = new HDcomment
                 {
@@ -387,10 +387,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
 
                 // The raw serializer output is unindented, and the XDocument round trip below
                 // reformats it.
-                serializer.Serialize(tempResultCode, root);
+                serializer.Serialize(stringWriter, root);
 
                 // add newlines, indendation and the xml declaration to the output so the result is human readable
-                string formattedSerializedContent = XDocument.Parse(tempResultCode.ToString()).ToString();
+                string formattedSerializedContent = XDocument.Parse(stringWriter.ToString()).ToString();
                 // Validation runs before the text is written, so a unit spec that does not match
                 // the schema fails the constructor.
                 MeasuringCommon.ValidateWithSchemaFiles(formattedSerializedContent);

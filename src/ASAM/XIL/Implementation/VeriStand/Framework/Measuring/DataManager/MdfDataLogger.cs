@@ -127,7 +127,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                 usiFile.SetStringProperty("description", SerializedUnitInfo(mdfUnits));
 
                 //Setting the absolute start of the first measurement
-                usiFile.FileTimestamp = recorderResult.AcquisitionStartTime + 2082844800; //Add datetime.Date(1904, 1, 1) because the conversion to Doulbe in XILApi includes the timespan
+                usiFile.FileTimestamp = recorderResult.AcquisitionStartTime + 2082844800; //Add datetime.Date(1904, 1, 1) because the conversion to Double in XILApi includes the timespan
 
                 //Commit the channel setup to the file
                 usiFile.CommitTransaction();
@@ -186,7 +186,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                                                     iFloatFloatCurveData.XValues.Select(item => item.Value)
                                                      .ToArray());
 
-                                                // time is written fo this task
+                                                // time is written for this task
                                                 isTimeWritten = true;
                                             }
 
@@ -206,7 +206,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                                                     iFloatIntCurveData.XValues.Select(item => item.Value)
                                                      .ToArray());
 
-                                                // time is written fo this task
+                                                // time is written for this task
                                                 isTimeWritten = true;
                                             }
 
@@ -226,7 +226,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                                                     iFloatStringCurveData.XValues.Select(item => item.Value)
                                                      .ToArray());
 
-                                                // time is written fo this task
+                                                // time is written for this task
                                                 isTimeWritten = true;
                                             }
 
@@ -389,7 +389,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Measuring.DataManager
                 // reformats it.
                 serializer.Serialize(stringWriter, root);
 
-                // add newlines, indendation and the xml declaration to the output so the result is human readable
+                // add newlines, indentation and the xml declaration to the output so the result is human readable
                 string formattedSerializedContent = XDocument.Parse(stringWriter.ToString()).ToString();
                 // Validation runs before the text is written, so a unit spec that does not match
                 // the schema fails the constructor.

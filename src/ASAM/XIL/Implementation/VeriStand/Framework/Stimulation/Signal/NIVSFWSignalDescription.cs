@@ -112,28 +112,28 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IBooleanVectorValue fcnValuesBool)
                             {
-                                IList<IBoolQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.BooleanVectorValueToListOfQuantities(fcnValuesBool, ref xVectorIndex, 1, _framework);
+                                IList<IBoolQuantity> fcnValuesBoolQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.BooleanVectorValueToListOfQuantities(fcnValuesBool, ref xVectorIndex, 1, _framework);
                                 var floatBoolCurve = quantityFactory.CreateFloatBoolCurveData();
                                 floatBoolCurve.XValues = xVectorQuants;
-                                floatBoolCurve.FcnValues = fcnValuesFloatQuants;
+                                floatBoolCurve.FcnValues = fcnValuesBoolQuants;
                                 return floatBoolCurve;
                             }
 
                             if (signalValue.FcnValues is IIntVectorValue fcnValuesInt)
                             {
-                                IList<IIntQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
+                                IList<IIntQuantity> fcnValuesIntQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
                                 var floatIntCurve = quantityFactory.CreateFloatIntCurveData();
                                 floatIntCurve.XValues = xVectorQuants;
-                                floatIntCurve.FcnValues = fcnValuesFloatQuants;
+                                floatIntCurve.FcnValues = fcnValuesIntQuants;
                                 return floatIntCurve;
                             }
 
                             if (signalValue.FcnValues is IStringVectorValue fcnValuesString)
                             {
-                                IList<IStringQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
+                                IList<IStringQuantity> fcnValuesStringQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
                                 var floatStringCurve = quantityFactory.CreateFloatStringCurveData();
                                 floatStringCurve.XValues = xVectorQuants;
-                                floatStringCurve.FcnValues = fcnValuesFloatQuants;
+                                floatStringCurve.FcnValues = fcnValuesStringQuants;
                                 return floatStringCurve;
                             }
 
@@ -173,19 +173,19 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
                             if (signalValue.FcnValues is IIntVectorValue fcnValuesInt)
                             {
-                                IList<IIntQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
+                                IList<IIntQuantity> fcnValuesIntQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.IntVectorValueToListOfQuantities(fcnValuesInt, ref xVectorIndex, 1, _framework);
                                 var stringIntCurve = quantityFactory.CreateStringIntCurveData();
                                 stringIntCurve.XValues = xVectorQuants;
-                                stringIntCurve.FcnValues = fcnValuesFloatQuants;
+                                stringIntCurve.FcnValues = fcnValuesIntQuants;
                                 return stringIntCurve;
                             }
 
                             if (signalValue.FcnValues is IStringVectorValue fcnValuesString)
                             {
-                                IList<IStringQuantity> fcnValuesFloatQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
+                                IList<IStringQuantity> fcnValuesStringQuants = global::ASAM.XIL.Implementation.VeriStand.Framework.Utils.StringVectorValueToListOfQuantities(fcnValuesString, ref xVectorIndex, 1, _framework);
                                 var stringStringCurve = quantityFactory.CreateStringStringCurveData();
                                 stringStringCurve.XValues = xVectorQuants;
-                                stringStringCurve.FcnValues = fcnValuesFloatQuants;
+                                stringStringCurve.FcnValues = fcnValuesStringQuants;
                                 return stringStringCurve;
                             }
 

@@ -55,7 +55,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
             {
                 // Zero is rejected as well as negatives, so the smallest accepted constant period
                 // is any positive value.
-                if ((value as IFWConstSymbol) is IFWConstSymbol fWConstSymbol && (fWConstSymbol.Value <= 0.0))
+                if (value is IFWConstSymbol fWConstSymbol && (fWConstSymbol.Value <= 0.0))
                 {
                     throw AsamExceptionFactory.Create_eSTIMULUS_ARGUMENT_OUT_OF_RANGE("Period", "(0, MAX(A_FLOAT64)]");
                 }

@@ -11,9 +11,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
         {
             // A new set is created on every call; it reads its content from this reader, taking
             // the file path from the derived type.
-            NIVSFWSignalDescriptionSet dummy = new NIVSFWSignalDescriptionSet();
-            dummy.Load(this);
-            signalDescriptionSet = dummy;
+            NIVSFWSignalDescriptionSet loadedSet = new NIVSFWSignalDescriptionSet();
+            loadedSet.Load(this);
+            signalDescriptionSet = loadedSet;
         }
     }
 }

@@ -277,13 +277,13 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
           // and disposed when this block ends.
           using (var generator = new ELNELIOSignalGenerator(null))
           {
-            var s = reader as IPlayerReaderSTI;
+            var stiReader = reader as IPlayerReaderSTI;
             // A reader that implements both STI and STZ interfaces is read twice into the same
             // generator, STZ last.
             if (reader is IPlayerReaderSTI) STIFileIO.Read(reader.FileName, generator);
-            var z = reader as IPlayerReaderSTZ;
-            if (z != null) StzFileIO.Read(reader.FileName, generator);
-            if (s != null || z != null)
+            var stzReader = reader as IPlayerReaderSTZ;
+            if (stzReader != null) StzFileIO.Read(reader.FileName, generator);
+            if (stiReader != null || stzReader != null)
             {
               // Assigning through the properties repeats the state check and sets
               // assignmentsChanged.
@@ -364,8 +364,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
 
         try
         {
-          var wfs = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile, this.framework);
-          using (var gen = wfs.PlayerToSignalGenerator(this))
+          var transformer = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile, this.framework);
+          using (var gen = transformer.PlayerToSignalGenerator(this))
           {
             // STI is checked before STZ, so a writer implementing both is saved as STI.
             if (writer is IPlayerWriterSTI)
@@ -585,7 +585,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
             sgDictionary.Add(port, new Dictionary<IScalarVariable, IFWSignalDescription> { { variableAssignment.Key, variableAssignment.Value } });
         }
 
-        var fts = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForDeploy, this.framework);
+        var transformer = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForDeploy, this.framework);
 
         try
         {
@@ -624,7 +624,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation
             }
 
             newSignalGenerators.Add(sg);
-            fts.PlayerToSignalGenerator(this, sg, portAssignmentPair.Value);
+            transformer.PlayerToSignalGenerator(this, sg, portAssignmentPair.Value);
           }
         }
         catch (Exception)

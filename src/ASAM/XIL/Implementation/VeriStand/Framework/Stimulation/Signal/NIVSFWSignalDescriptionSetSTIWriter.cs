@@ -24,10 +24,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
             // Converts the framework set to the test-bench representation for saving; no binding
             // manager is given for file output.
-            FwToTbSignalTransformer ft = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile, null);
+            FwToTbSignalTransformer transformer = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile, null);
             // Overwrite is not read here, so an existing file at FileName is handled entirely by
             // STIFileIO.
-            STIFileIO.Save(ft.FwToTbSignalDescriptionSet(signalSet), FileName);
+            STIFileIO.Save(transformer.FwToTbSignalDescriptionSet(signalSet), FileName);
         }
         #endregion
 

@@ -21,8 +21,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal
 
             // Same save transformation as the STI writer; the resulting set is then wrapped in a
             // signal generator for the STZ format.
-            FwToTbSignalTransformer ft = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile, null);
-            ISignalDescriptionSet tbSignalDescriptionSet = ft.FwToTbSignalDescriptionSet(signalSet);
+            FwToTbSignalTransformer transformer = new FwToTbSignalTransformer(FwToTbSignalTransformer.TransformationType.eForSaveToFile, null);
+            ISignalDescriptionSet tbSignalDescriptionSet = transformer.FwToTbSignalDescriptionSet(signalSet);
             // The generator has no binding manager and is only used as a container for the save;
             // it is disposed even if saving throws.
             using (ELNELIOSignalGenerator gen = new ELNELIOSignalGenerator((GatewayBindingManager)null))

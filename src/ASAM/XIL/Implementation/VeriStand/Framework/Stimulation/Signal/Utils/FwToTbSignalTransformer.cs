@@ -847,7 +847,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
 
             if (fwSymbol is IFWSignalSymbol fwSignalSymbol)
             {
-                return FwToTbSignalSimbol(fwSignalSymbol);
+                return FwToTbSignalSymbol(fwSignalSymbol);
             }
 
             throw new NationalInstruments.VeriStand.UnexpectedErrorException();
@@ -884,7 +884,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
 
 
 
-        private ISignalSymbol FwToTbSignalSimbol(IFWSignalSymbol fwSignalSymbol)
+        private ISignalSymbol FwToTbSignalSymbol(IFWSignalSymbol fwSignalSymbol)
         {
             if (fwSignalSymbol == null)
             {

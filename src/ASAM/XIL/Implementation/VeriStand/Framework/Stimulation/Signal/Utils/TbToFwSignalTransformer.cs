@@ -637,7 +637,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
             // Signal symbols convert their referenced description through the shared cache, which
             // is why this method is not static.
             if (tbSignalSymbol != null)
-                return TbToFwSignalSimbol(tbSignalSymbol);
+                return TbToFwSignalSymbol(tbSignalSymbol);
 
             throw new VSE.UnexpectedErrorException();
         }
@@ -660,7 +660,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
             return new NIVSFWScalarVariableSymbol(tbScalarVariableSymbol.Value);
         }
 
-        private IFWSignalSymbol TbToFwSignalSimbol(ISignalSymbol tbSignalSymbol)
+        private IFWSignalSymbol TbToFwSignalSymbol(ISignalSymbol tbSignalSymbol)
         {
             if (tbSignalSymbol == null)
                 return null;

@@ -101,10 +101,10 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
 
             // The set is converted before anything is assigned, so a failed conversion leaves the
             // generator's assignments and signal set untouched.
-            ISignalDescriptionSet fwSignalDescriptionSet = FwToTbSignalDescriptionSet(player.SignalDescriptionSet);
+            ISignalDescriptionSet signalDescriptionSet = FwToTbSignalDescriptionSet(player.SignalDescriptionSet);
 
             signalGenerator.Assignments = assignmentsToDriveOver;
-            signalGenerator.SignalDescriptionSet = fwSignalDescriptionSet;
+            signalGenerator.SignalDescriptionSet = signalDescriptionSet;
         }
 
         /// <summary>
@@ -893,11 +893,11 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
             // A signal symbol goes back through the shared cache, so a symbol pointing to a signal
             // already converted, or still being converted, reuses that instance. This path is why
             // registration comes before recursion.
-            var fwSingalDescription = FwToTbSignalDescriptionCore(fwSignalSymbol.Signal);
+            var signalDescription = FwToTbSignalDescriptionCore(fwSignalSymbol.Signal);
 
             return new ELNELIOSignalSymbol
             {
-                Signal = fwSingalDescription
+                Signal = signalDescription
             };
         }
         #endregion

@@ -780,8 +780,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                 // For deployment every variable read by the condition must be mapped to a scalar
                 // testbench channel. The flag from the parser is overwritten, so it only reports
                 // the result of this check.
-                string[] variableNames = ExpressionUtilities.GetVariableNames(fwConditionWatcher.Condition, out bool isExpression, out string _);
-                isExpression = true;
+                string[] variableNames = ExpressionUtilities.GetVariableNames(fwConditionWatcher.Condition, out bool allVariablesMapped, out string _);
+                allVariablesMapped = true;
 
                 foreach (string variableName in variableNames)
                 {
@@ -796,12 +796,12 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                     }
                     catch
                     {
-                        isExpression = false;
+                        allVariablesMapped = false;
                         break;
                     }
                 }
 
-                if (!isExpression)
+                if (!allVariablesMapped)
                 {
                     // One unmapped or non-scalar variable fails the whole conversion, and no
                     // partial watcher is produced.

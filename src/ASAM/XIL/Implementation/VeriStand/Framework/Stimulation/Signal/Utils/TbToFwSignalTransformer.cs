@@ -95,9 +95,9 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
                 // Top-level descriptions already converted as an operand or signal-symbol target
                 // come back from the cache as the same instance, so the set can receive an object
                 // that is also referenced elsewhere.
-                foreach (var fwSignalDesciption in tbSignalDescriptionSet.Select(TbToFwSignalDescription))
+                foreach (var fwSignalDescription in tbSignalDescriptionSet.Select(TbToFwSignalDescription))
                 {
-                    fwSignalDescriptionSet.Add(fwSignalDesciption);
+                    fwSignalDescriptionSet.Add(fwSignalDescription);
                 }
                 fwSignalDescriptionSet.Comment = tbSignalDescriptionSet.Comment;
                 // Configuration settings are not taken from the test-bench set; both dictionaries

@@ -54,8 +54,8 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Stimulation.Signal.Utils
             player.Assignments = new Dictionary<IScalarVariable, IFWSignalDescription>();
             foreach (KeyValuePair<string, string> nameAssignment in signalGenerator.Assignments)
             {
-                // Lookup by the assignment key; the shown code does not check whether a
-                // description with that name exists.
+                // Lookup by the assignment key; there is no check whether a description with
+                // that name exists.
                 var signalDesc = player.SignalDescriptionSet.GetByName(nameAssignment.Key);
                 IScalarVariable signalVariable;
                 // When the framework cannot create the variable, or no framework was passed to the

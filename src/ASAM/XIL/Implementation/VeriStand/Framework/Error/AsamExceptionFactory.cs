@@ -50,7 +50,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         public static FrameworkException Create_eFW_OTHER_FAIL(Exception exception)
         {
             string codeDescription = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
-            return new FrameworkException_impl(exception, 13999UL, codeDescription, 0UL, string.Empty);
+            return new FrameworkException_impl(exception, (ulong)FrameworkErrorCodes.eFW_OTHER_FAIL, codeDescription, 0UL, string.Empty);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
             }
 
             string codeDescription = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
-            return new FrameworkException_impl(exception, 13999UL, codeDescription, 0UL, errorMessage);
+            return new FrameworkException_impl(exception, (ulong)FrameworkErrorCodes.eFW_OTHER_FAIL, codeDescription, 0UL, errorMessage);
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
             }
 
             string codeDescription = _errorMessages[FrameworkErrorCodes.eFW_OTHER_FAIL];
-            return new FrameworkException_impl(null, 13999UL, codeDescription, 0UL, errorMessage);
+            return new FrameworkException_impl(null, (ulong)FrameworkErrorCodes.eFW_OTHER_FAIL, codeDescription, 0UL, errorMessage);
         }
 
         public static FrameworkException Create_eCONTROL_UNKNOWN_PORT_NAME(string name)
@@ -131,13 +131,13 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Error
         public static FrameworkException Create_eSTIMULUS_ARGUMENT_OUT_OF_RANGE(string argument, string validValues)
         {
             string codeDescription = string.Format(_errorMessages[FrameworkErrorCodes.eSTIMULUS_ARGUMENT_OUT_OF_RANGE], argument, validValues);
-            return new FrameworkException_impl(null, 15000UL, codeDescription, 0UL, string.Empty);
+            return new FrameworkException_impl(null, (ulong)FrameworkErrorCodes.eSTIMULUS_ARGUMENT_OUT_OF_RANGE, codeDescription, 0UL, string.Empty);
         }
 
         public static FrameworkException Create_eSTIMULUS_ARGUMENT_NULL(string argument)
         {
             string codeDescription = string.Format("The argument {0} must not be null.", argument);
-            return new FrameworkException_impl(null, 15002UL, codeDescription, 0UL, string.Empty);
+            return new FrameworkException_impl(null, (ulong)FrameworkErrorCodes.eSTIMULUS_ARGUMENT_NULL, codeDescription, 0UL, string.Empty);
         }
 
         /// <summary>

@@ -76,7 +76,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Common.Symbol
     /// </summary>
     internal class NIVSFWSymbolFactory : IFWSymbolFactory
     {
-        #region Construction and coping of factories
+        #region Construction and copying of factories
         /// <summary>
         /// Constructor creates factory.
         /// Factory can create const symbol, scalar variable symbol and signal symbol.

@@ -114,7 +114,7 @@ namespace ASAM.XIL.Implementation.VeriStand.Framework.Common.Watcher
     /// </summary>
     internal class NIVSFWWatcherFactory : IFWWatcherFactory
     {
-        #region Construction and coping of factories
+        #region Construction and copying of factories
         /// <summary>
         /// Constructor creates factory.
         /// Factory can create watcher based on condition.
